@@ -1,0 +1,17 @@
+using UnityEngine;
+using VacuumShaders.CurvedWorld;
+
+public class Block : ABlock
+{
+    /// <summary>
+    /// return 加分
+    /// </summary>
+    /// <param name="other"></param>
+    /// <returns></returns>
+    public override int HitBlock(Player other)
+    {
+        // Returns the base score unchanged.
+        int add=base.HitBlock(other);
+        return add;
+    }
+}

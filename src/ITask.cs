@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 任务接口
+/// </summary>
+public interface ITask
+{
+    string Description
+    {
+        get;
+        set;
+    }
+    string TaskName
+    {
+        get;
+        set;
+    }
+    List<IReward> GetRewardsAseet();
+    /// <summary>
+    /// A task binds rewards to one event; CompareIEvent checks an incoming event against it, and
+    /// ReacheITask fires on completion.
+    /// </summary>
+    void InitTask(List<IReward> aRewards, IEvent aTaskEvent, string description, string taskName);
+    void ReacheITask();
+    void CompareIEvent(IEvent aTaskEvent);
+    IEvent GetEvent();
+}

@@ -1,0 +1,14 @@
+namespace LitJson
+{
+    /// <summary>
+    /// Where the JSON writer currently is: in an array, in an object, or at a property or value.
+    /// </summary>
+    internal enum Condition
+    {
+        InArray,
+        InObject,
+        NotAProperty,
+        Property,
+        Value,
+    }
+}

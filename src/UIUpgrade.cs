@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIUpgrade : MonoBehaviour
+{
+	private class ImageDate
+	{
+		public ImageDate(Image _image)
+		{
+			this.image = _image;
+		}
+
+		public Image image;
+
+		public float time;
+
+		public Vector3 from;
+	}
+
+	public static UIUpgrade current;
+
+	[SerializeField]
+	public Image imageStar;
+
+	public Color fromColor;
+
+	public Color toColor;
+
+	public Vector3 fromScale;
+
+	public Vector3 toScale;
+
+	public float timeLong = 0.5f;
+
+	private List<UIUpgrade.ImageDate> datas = new List<UIUpgrade.ImageDate>();
+
+	private void Awake()
+	{
+		this.imageStar.gameObject.SetActive(false);
+	}
+
+	private void OnEnable()
+	{
+		UIUpgrade.current = this;
+	}
+
+	/// <summary>
+	/// Reuses the first star whose time has run out. A clone of the hidden template is made only
+	/// when every star is still animating, so the list grows to the most stars shown at once.
+	/// </summary>
+	public void ShowStarUpgrade(Vector3 startScreemPoint)
+	{
+		UIUpgrade.ImageDate imageDate = null;
+		Vector2 sizeDelta = UIManager.Instance.Canvas.transform.GetComponent<RectTransform>().sizeDelta;
+		foreach (UIUpgrade.ImageDate imageDate2 in this.datas)
+		{
+			if (imageDate2.time <= 0f)
+			{
+				imageDate = imageDate2;
+				break;
+			}
+		}
+		if (imageDate == null)
+		{
+			Image component = UnityEngine.Object.Instantiate<GameObject>(this.imageStar.gameObject, base.transform).GetComponent<Image>();
+			component.gameObject.SetActive(true);
+			imageDate = new UIUpgrade.ImageDate(component);
+			this.datas.Add(imageDate);
+		}
+		imageDate.time = 0.5f;
+		imageDate.image.color = this.fromColor;
+		imageDate.from = startScreemPoint;
+		imageDate.image.transform.localPosition = startScreemPoint;
+		imageDate.image.transform.localEulerAngles = Vector3.zero;
+		imageDate.image.transform.localScale = this.fromScale;
+	}
+
+	private void Update()
+	{
+		foreach (UIUpgrade.ImageDate imageDate in this.datas)
+		{
+			if (imageDate.time > 0f)
+			{
+				imageDate.time -= Time.deltaTime;
+				// With timeLong 0.5 and time 0.25, progress is 1 - 0.25/0.5 = 0.5, halfway from
+				// the start point, fromColor and fromScale to the origin, toColor and toScale.
+				float num = imageDate.time / this.timeLong;
+				// The Max stops progress from going past 1 on the frame where time drops below
+				// zero.
+				num = 1f - Mathf.Max(0f, num);
+				imageDate.image.color = Color.Lerp(this.fromColor, this.toColor, num);
+				imageDate.image.transform.localPosition = Vector3.Lerp(imageDate.from, Vector3.zero, num);
+				imageDate.image.transform.localScale = Vector3.Lerp(this.fromScale, this.toScale, num);
+			}
+		}
+	}
+}
