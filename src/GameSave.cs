@@ -272,7 +272,7 @@ public class GameSave
     {
         get
         {
-            noBreakCount = PlayerPrefs.GetInt("GameCount", 0);
+            noBreakCount = PlayerPrefs.GetInt("NoBreakCount", 0);
             return noBreakCount;
         }
         set
@@ -280,7 +280,7 @@ public class GameSave
             noBreakCount = NoBreakCount;
             if (noBreakCount != value)
             {
-                PlayerPrefs.SetInt("GameCount", value);
+                PlayerPrefs.SetInt("NoBreakCount", value);
                 PlayerPrefs.Save();
                 noBreakCount = value;
             }
