@@ -16,6 +16,7 @@ public class ApplicatinMain : MonoBehaviour
         GameSave.Instance().FirstStartTime = DateTime.Now; 
         stateMachine = new StateMachine.StateMachine();
         stateMachine.StartStateMachine(new State_Lobby());
+        GameCenterManager.Instance.SetGameCenterInitCallBack(GameCenterSignBack);
 
         // Caps the frame rate at 45.
         Application.targetFrameRate = 45;

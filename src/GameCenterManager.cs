@@ -52,6 +52,7 @@ public class GameCenterManager
             newBoard.LeaderboardId = LeaderboardId[i];
             boardInfos.Add(newBoard);
         }
+        Social.localUser.Authenticate(HandleAuthenticated);
     }
 
     /// <summary>
@@ -160,9 +161,11 @@ public class GameCenterManager
         {
             if (id==boardInfos[0].LeaderboardId)
             {
+                Social.ReportScore(Score, id, HandleScoreReported0);
             }
             if (id == boardInfos[1].LeaderboardId)
             {
+                Social.ReportScore(Score, id, HandleScoreReported1);
             }
         }
         else
