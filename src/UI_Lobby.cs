@@ -108,6 +108,7 @@ internal class UI_Lobby : UI_Base
 		// Enabling the Animator first lets Play run even if it had been switched off.
 		base.GetComponent<Animator>().enabled = true;
 		base.GetComponent<Animator>().Play(0);
+		this.UpdateModel();
 	}
 
 	private void OpenRank()
