@@ -41,9 +41,9 @@ public class UI_Game : UI_Base
         if (TaskPads.Length > typeUI)
         {
             Transform TaskPad = TaskPads[typeUI];
-            TaskPad.GetComponentInChildren<Text>().text = currentValue + "/" + maxValue;
+            TaskPad.GetComponentInChildren<Text>(true).text = currentValue + "/" + maxValue;
             // A target of 0 gives a float division of infinity or NaN, not an exception.
-            TaskPad.GetComponentInChildren<Slider>().value = (float)currentValue / (float)maxValue;
+            TaskPad.GetComponentInChildren<Slider>(true).value = (float)currentValue / (float)maxValue;
             // Plays the done effect on every update at or above the target, not only the first.
             if (currentValue >= maxValue)
             {
