@@ -27,8 +27,7 @@ public class AndroidSDK
 
     public void CAll_DestroyBannerAd()
     {
-        if (bannerShown)
-            Debug.Log("AndroidSDK: banner hidden");
+        Debug.Log("AndroidSDK: banner hidden");
         bannerShown = false;
     }
 

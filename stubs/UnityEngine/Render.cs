@@ -157,12 +157,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing animates.</summary>
     public class Animator : Behaviour
     {
-        /// <summary>How many times a state was played; nothing animates.</summary>
-        public int plays { get; private set; }
-
-        public void Play(int stateNameHash) => plays++;
+        public void Play(int stateNameHash) { }
     }
 
     /// <summary>A burst that plays for a second.</summary>
