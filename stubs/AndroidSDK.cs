@@ -12,12 +12,11 @@ public class AndroidSDK
 
     bool bannerShown;
 
-    public bool CAll_ShowInterstitialAd(AndroidSDKGameEvent<bool> callback)
+    public void CAll_ShowInterstitialAd(AndroidSDKGameEvent<bool> callback)
     {
         Debug.Log("AndroidSDK: interstitial ad");
         if (callback != null)
             callback(true);
-        return true;
     }
 
     public void CAll_ShowOpenAd()

@@ -33,7 +33,6 @@ namespace Game.Tests
             Engine.Reset(folder);
             foreach (var (field, value) in firstValues)
                 field.SetValue(null, value);
-            UnityEngine.Random.InitState(7);
             foreach (var (key, value) in saved)
             {
                 if (value is int i)
@@ -76,8 +75,6 @@ namespace Game.Tests
         public static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
 
         public static T[] Track<T>() where T : Component => GameObject.Find("Scene").GetComponentsInChildren<T>();
-
-        public string DataFolder => folder;
 
         public void Dispose()
         {

@@ -8,14 +8,12 @@ namespace Poly2Tri
 	{
 		public abstract TriangulationAlgorithm Algorithm { get; }
 		public ITriangulatable Triangulatable { get; private set; }
-		public TriangulationMode TriangulationMode { get; private set; }
 
 		/// <summary>Takes the input and drops triangles from any earlier run.</summary>
-		public virtual void PrepareTriangulation(ITriangulatable t)
+		public void PrepareTriangulation(ITriangulatable t)
 		{
 			Triangulatable = t;
-			TriangulationMode = t.TriangulationMode;
-			t.ClearTriangles();
+			t.Triangles.Clear();
 		}
 	}
 
@@ -29,7 +27,7 @@ namespace Poly2Tri
 	{
 		public static void Triangulate(DTSweepContext tcx)
 		{
-			if (tcx.TriangulationMode == TriangulationMode.Polygon)
+			if (tcx.Triangulatable.TriangulationMode == TriangulationMode.Polygon)
 			{
 				EarClip(tcx.Triangulatable);
 			}
@@ -87,10 +85,10 @@ namespace Poly2Tri
 				{
 					throw new InvalidOperationException("No ear found: the polygon is not simple.");
 				}
-				t.AddTriangle(new DelaunayTriangle(ring[(ear + n - 1) % n], ring[ear], ring[(ear + 1) % n]));
+				t.Triangles.Add(new DelaunayTriangle(ring[(ear + n - 1) % n], ring[ear], ring[(ear + 1) % n]));
 				ring.RemoveAt(ear);
 			}
-			t.AddTriangle(new DelaunayTriangle(ring[0], ring[1], ring[2]));
+			t.Triangles.Add(new DelaunayTriangle(ring[0], ring[1], ring[2]));
 		}
 
 		private static bool InCircumcircle(TriangulationPoint[] tr, TriangulationPoint p)
@@ -148,7 +146,7 @@ namespace Poly2Tri
 			{
 				if (Array.IndexOf(super, tr[0]) < 0 && Array.IndexOf(super, tr[1]) < 0 && Array.IndexOf(super, tr[2]) < 0)
 				{
-					t.AddTriangle(new DelaunayTriangle(tr[0], tr[1], tr[2]));
+					t.Triangles.Add(new DelaunayTriangle(tr[0], tr[1], tr[2]));
 				}
 			}
 		}

@@ -3,8 +3,8 @@ namespace Poly2Tri
 {
 	public class TriangulationPoint
 	{
-		public double X { get; set; }
-		public double Y { get; set; }
+		public double X { get; }
+		public double Y { get; }
 
 		public TriangulationPoint(double x, double y)
 		{

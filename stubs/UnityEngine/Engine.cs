@@ -32,7 +32,10 @@ namespace UnityEngine
             public bool endOfFrame;
         }
 
-        /// <summary>Empties the scene and every engine state; saved data and caches go under the given folder.</summary>
+        /// <summary>
+        /// Empties the scene and every engine state, random numbers included; saved data and caches go
+        /// under the given folder.
+        /// </summary>
         public static void Reset(string dataFolder)
         {
             roots.Clear();
@@ -49,6 +52,7 @@ namespace UnityEngine
             RenderSettings.fogColor = Color.white;
             RenderTexture.active = null;
             Input.Reset();
+            Random.Reset();
         }
 
         /// <summary>Wakes the built scene, parents before children, in the order built.</summary>
@@ -63,8 +67,6 @@ namespace UnityEngine
         /// <summary>Runs one frame.</summary>
         public static void Frame()
         {
-            if (!started)
-                Start();
             inFrame = true;
             Time.deltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 45);
             Time.time += Time.deltaTime;
@@ -204,13 +206,8 @@ namespace UnityEngine
                 g.activeSelf = false;
                 g.transform.SetParent(null, false);
                 roots.Remove(g);
-                foreach (var c in g.GetComponentsInChildren<Component>(true))
-                    c.gameObject.destroyed = c.destroyed = true;
-            }
-            else if (o is Component c)
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
+                foreach (var t in g.GetComponentsInChildren<Transform>(true))
+                    t.gameObject.destroyed = true;
             }
         }
 

@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
@@ -59,8 +59,6 @@ namespace UnityEngine
         public float x, y;
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Color
@@ -138,12 +136,10 @@ namespace UnityEngine
     {
         static System.Random random = new System.Random();
 
-        public static void InitState(int seed) => random = new System.Random(seed);
-
         /// <summary>Integers: max excluded (min when the range is empty).</summary>
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
 
-        /// <summary>Floats: both ends included.</summary>
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+        /// <summary>A reset engine draws the same numbers again.</summary>
+        internal static void Reset() => random = new System.Random(7);
     }
 }

@@ -38,7 +38,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent);
 
-        /// <summary>The object goes at the end of the frame.</summary>
+        /// <summary>The game object goes at the end of the frame.</summary>
         public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
     }
 
@@ -136,7 +136,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        internal override bool Dead => destroyed || gameObject == null;
+        internal override bool Dead => gameObject.Dead;
 
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
@@ -222,22 +222,10 @@ namespace UnityEngine
         [field: SerializeField] public Vector2 sizeDelta { get; set; }
     }
 
+    /// <summary>The game switches only animators on and off, so no message follows.</summary>
     public class Behaviour : Component
     {
-        [SerializeField] internal bool enabledSelf = true;
-
-        public bool enabled
-        {
-            get => enabledSelf;
-            set
-            {
-                if (enabledSelf == value)
-                    return;
-                enabledSelf = value;
-                if (this is MonoBehaviour m && m.awoken && gameObject.activeInHierarchy)
-                    Engine.Send(m, value ? "OnEnable" : "OnDisable");
-            }
-        }
+        [field: SerializeField] public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour

@@ -122,7 +122,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => S.Floats[key] = value;
         public static void SetString(string key, string value) => S.Strings[key] = value;
         public static bool HasKey(string key) => S.Ints.ContainsKey(key) || S.Floats.ContainsKey(key) || S.Strings.ContainsKey(key);
-        public static void DeleteAll() => store = new Store();
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(S));
     }
 

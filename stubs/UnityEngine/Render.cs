@@ -9,8 +9,8 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; protected set; }
-        public virtual int height { get; protected set; }
+        public int width { get; private set; }
+        public int height { get; private set; }
         internal byte[] pixels = Array.Empty<byte>();
 
         protected void Blank(int w, int h)

@@ -41,7 +41,7 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Slider : Behaviour
