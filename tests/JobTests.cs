@@ -215,10 +215,11 @@ namespace Game.Tests
         {
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"), ("GameModel", 1));
             game.Run("click btn_Start");
+            game.SteerTo(2.1f);
             game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
             game.Run("click btn_More", "wait 1");
             Assert.True(UIManager.Instance.IsOpend("UI_Game") && !UIManager.Instance.IsOpend("UI_Finish"));
-            Assert.Equal(1, game.Player.GetLength());
+            Assert.Equal((1, 0f), (game.Player.GetLength(), game.Player.transform.position.x));
             Assert.InRange(game.Player.transform.position.z, 5, 12);
             Assert.Equal("0/100", GameScene.Text("Canvas/UI_Game/Tasks/TaskScore/Text"));
             Assert.Equal(new[] { 0, 1 }, Manager_Game.Instance.manager_Scene.aseet.Keys.OrderBy(k => k));

@@ -142,7 +142,9 @@ namespace Game.Tests
         public void A_revive_after_the_ad_puts_a_new_invincible_snake_where_the_last_one_was_lost()
         {
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"));
-            LoseAGame(game);
+            game.Run("click btn_Start");
+            game.SteerTo(-2.1f);
+            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
             var lostAt = game.Player.transform.position;
             Click("UI_Finish/Reborn/btn_Reborn");
             Assert.Contains("AndroidSDK: interstitial ad", game.Log);
@@ -151,6 +153,7 @@ namespace Game.Tests
             Assert.True(Player.wudi);
             game.Run("wait 0.5");
             Assert.True(game.Player.transform.position.z > lostAt.z);
+            Assert.Equal(-2.1f, game.Player.transform.position.x, 2);
         }
 
         [Fact]
