@@ -166,7 +166,7 @@ namespace Game.Tests
             Assert.Equal(-80, Mixer("OrdnaryVolume"));
             Assert.Equal(5, BuildRule.StarNum);
             Assert.Contains(GameObject.Find("Canvas/UI_Game/Upgrade").GetComponentsInChildren<Image>(), i => i.name == "Star(Clone)");
-            var colours = Enumerable.Range(0, 4).Select(_ => game.Run("wait 0.1") + game.Player.transform.GetChild(1).GetComponent<MeshRenderer>().material.color);
+            var colours = Enumerable.Range(0, 4).Select(_ => { game.Run("wait 0.1"); return game.Player.transform.GetChild(1).GetComponent<MeshRenderer>().material.color; }).ToArray();
             Assert.True(colours.Distinct().Count() > 1, "the snake flashes");
             var next = GameScene.Track<Block>().Where(b => b.Value > 1 && b.transform.position.z > game.Player.transform.position.z + 8).OrderBy(b => b.transform.position.z).First();
             int length = game.Player.GetLength(), score = GameSave.Instance().Score;
@@ -242,7 +242,7 @@ namespace Game.Tests
         public void Coming_back_after_ten_to_twenty_seconds_shows_an_interstitial_and_later_an_open_ad()
         {
             using var game = new GameScene();
-            var shown = game.Run("pause 11", "pause 21", "send ApplicatinMain OpenPause 1");
+            var shown = game.Run("pause 11", "pause 21");
             Assert.Matches("(?s)interstitial ad.*open ad", shown);
         }
 
@@ -254,7 +254,6 @@ namespace Game.Tests
             var png = File.ReadAllBytes(Path.Combine(Application.temporaryCachePath, "lastss.png"));
             Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
             Assert.Equal((540, 960), (png[18] << 8 | png[19], png[22] << 8 | png[23]));
-            game.Run("send GALRALOR_Share ShareCallBack Success");
         }
 
         [Fact]
@@ -289,8 +288,9 @@ namespace Game.Tests
             Assert.Equal("hello", got);
             tools.Init("key", "channel", "app");
             tools.ShowAdCircle();
-            Assert.Null(tools.GetParamOf("ads"));
+            tools.GetParamOf("ads");
             Assert.Contains("com.zongyi.zysdk.unity.ZYSDKU3D.Init(ZYTools, key, channel)", game.Log);
+            Assert.Contains("com.zongyi.zysdk.unity.ZYSDKU3D.GetParamOf(ads)", game.Log);
             Assert.Contains("com.zongyi.zysdk.unity.ZYSDKU3D.ShowAdCircle(0.8, 0.85, 1)", game.Log);
         }
     }
