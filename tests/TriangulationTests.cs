@@ -58,6 +58,11 @@ namespace Game.Tests
 				double r2 = (a.X - ux) * (a.X - ux) + (a.Y - uy) * (a.Y - uy);
 				Assert.All(pts, q => Assert.False((q.X - ux) * (q.X - ux) + (q.Y - uy) * (q.Y - uy) < r2 - 1e-9));
 			}
+
+			// A point just inside the hull's edge (50,1)-(8,56) keeps its thin triangle on that edge.
+			var nearHull = new PointSet(Points(50, 1, 40, 52, 8, 56, 21, 39));
+			P2T.Triangulate(nearHull);
+			Assert.Equal((3, 796.0), (nearHull.Triangles.Count, Area(nearHull.Triangles)));
 		}
 
 		[Fact]

@@ -117,9 +117,9 @@ namespace Poly2Tri
 			// Large enough that hull triangles are not lost when the super-triangle is removed.
 			var super = new[]
 			{
-				new TriangulationPoint(mx - 1000 * d, my - d),
-				new TriangulationPoint(mx + 1000 * d, my - d),
-				new TriangulationPoint(mx, my + 1000 * d),
+				new TriangulationPoint(mx - 1e6 * d, my - d),
+				new TriangulationPoint(mx + 1e6 * d, my - d),
+				new TriangulationPoint(mx, my + 1e6 * d),
 			};
 			var tris = new List<TriangulationPoint[]> { super };
 			foreach (TriangulationPoint p in pts)

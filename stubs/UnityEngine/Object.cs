@@ -53,8 +53,6 @@ namespace UnityEngine
             transform = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             Attach(transform);
             Engine.roots.Add(this);
-            foreach (var type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-                AddComponent(type);
         }
 
         public Transform transform { get; }
