@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -197,7 +198,7 @@ public class GameSave
 
             // A missing key parses the text of default(DateTime), so the result is
             // DateTime.MinValue.
-            nowDay = System.DateTime.Parse(PlayerPrefs.GetString("NowDays", new System.DateTime().ToString()));
+            nowDay = System.DateTime.Parse(PlayerPrefs.GetString("NowDays", new System.DateTime().ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 
             return nowDay;
         }
@@ -206,7 +207,7 @@ public class GameSave
             nowDay = NowDays;
             if (nowDay != value)
             {
-                PlayerPrefs.SetString("NowDays", value.ToString());
+                PlayerPrefs.SetString("NowDays", value.ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
                 nowDay = value;
             }
@@ -226,7 +227,7 @@ public class GameSave
             // before any read writes nothing.
             if (PlayerPrefs.HasKey("RateShowTime"))
             {
-                rateShowTime = System.DateTime.Parse(PlayerPrefs.GetString("RateShowTime"));
+                rateShowTime = System.DateTime.Parse(PlayerPrefs.GetString("RateShowTime"), CultureInfo.InvariantCulture);
             }
             return rateShowTime;
         }
@@ -235,7 +236,7 @@ public class GameSave
             if (rateShowTime != value)
             {
                 rateShowTime = value;
-                PlayerPrefs.SetString("RateShowTime", rateShowTime.ToString());
+                PlayerPrefs.SetString("RateShowTime", rateShowTime.ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
         }
@@ -250,7 +251,7 @@ public class GameSave
         {
             if (PlayerPrefs.HasKey("FirstStartTime"))
             {
-                firstStartTime = System.DateTime.Parse(PlayerPrefs.GetString("FirstStartTime"));
+                firstStartTime = System.DateTime.Parse(PlayerPrefs.GetString("FirstStartTime"), CultureInfo.InvariantCulture);
             }
             return firstStartTime;
         }
@@ -259,7 +260,7 @@ public class GameSave
             if (firstStartTime != value)
             {
                 firstStartTime = value;
-                PlayerPrefs.SetString("FirstStartTime", firstStartTime.ToString());
+                PlayerPrefs.SetString("FirstStartTime", firstStartTime.ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
         }
@@ -427,7 +428,7 @@ public class GameSave
         {
             if (PlayerPrefs.HasKey("ShareRewardTime"))
             {
-                shareRewardTime = System.DateTime.Parse(PlayerPrefs.GetString("ShareRewardTime"));
+                shareRewardTime = System.DateTime.Parse(PlayerPrefs.GetString("ShareRewardTime"), CultureInfo.InvariantCulture);
             }
             return shareRewardTime;
         }
@@ -436,7 +437,7 @@ public class GameSave
             if (shareRewardTime != value)
             {
                 shareRewardTime = value;
-                PlayerPrefs.SetString("ShareRewardTime", shareRewardTime.ToString());
+                PlayerPrefs.SetString("ShareRewardTime", shareRewardTime.ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
         }

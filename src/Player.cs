@@ -476,8 +476,9 @@ public class Player : AEntity
             {
                 num++;
                 time = 0.1f;
-                // Iterates backwards because broken blocks are removed in the loop.
-                for (int i = blockCollider.Count - 1; i >= 0; i--)
+                // Iterates backwards because broken blocks are removed in the loop, and stops once
+                // a hit has lost the snake and put it back in the pool.
+                for (int i = blockCollider.Count - 1; i >= 0 && gameObject.activeSelf; i--)
                 {
                     Vector3 rot = blockCollider[i].transform.InverseTransformPoint(transform.position);
                     // Only hits within 45 degrees of the block's back face count, so brushing a

@@ -87,11 +87,11 @@ public class TextJumpNum : MonoBehaviour
         {
             // The step is a fraction of the remaining gap, so counting slows near the end.
             // Example: from 100 to 200 at 0.1, the first step is 10, the next is 9.
-            NowNum = Mathf.MoveTowards(NowNum, ToAimNum, (ToAimNum - NowNum) * reactionTime);
+            NowNum = Mathf.MoveTowards(NowNum, ToAimNum, Mathf.Abs(ToAimNum - NowNum) * reactionTime);
 
-            // Stops once both values match after the fraction is dropped, so the last fraction is
-            // never shown counting.
-            if ((int)NowNum == (int)ToAimNum)
+            // Stops once both values match when rounded, as the text shows them, since the shrinking
+            // step only nears the target and never reaches it.
+            if (Mathf.RoundToInt(NowNum) == Mathf.RoundToInt(ToAimNum))
             {
                 jump = false;
             }

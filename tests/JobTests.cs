@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -24,7 +25,7 @@ namespace Game.Tests
         [Fact]
         public void Launch_shows_the_lobby_of_the_saved_mode_and_a_frozen_snake()
         {
-            using var game = new GameScene(("GameModel", 1), ("BestCrazy", 42), ("ScoreCrazy", 7), ("ShareRewardTime", DateTime.Now.ToString()));
+            using var game = new GameScene(("GameModel", 1), ("BestCrazy", 42), ("ScoreCrazy", 7), ("ShareRewardTime", DateTime.Now.ToString(CultureInfo.InvariantCulture)));
             game.Run("wait 1");
             Assert.True(UIManager.Instance.IsOpend("UI_Lobby"));
             Assert.Equal("42", GameScene.Text("Canvas/UI_Lobby/BestScore"));

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,6 +38,8 @@ namespace Game.Tests
                 Assert.InRange(int.Parse(GameScene.Text("Canvas/UI_Finish/Best/Text")), 5, score - 1);
                 game.Run("wait 2");
                 Assert.Equal(score.ToString(), GameScene.Text("Canvas/UI_Finish/Best/Text"));
+                var counting = typeof(TextJumpNum).GetField("jump", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.False((bool)counting.GetValue(GameObject.Find("Canvas/UI_Finish/Best/Text").GetComponent<TextJumpNum>()));
             }
         }
 
@@ -122,7 +126,7 @@ namespace Game.Tests
         [Fact]
         public void The_snake_is_as_long_as_its_body_and_loses_a_ball_a_hit_until_none_is_left()
         {
-            using var game = new GameScene(("RateSuccess", "False"), ("ShareRewardTime", DateTime.Now.AddHours(-3).ToString()));
+            using var game = new GameScene(("RateSuccess", "False"), ("ShareRewardTime", DateTime.Now.AddHours(-3).ToString(CultureInfo.InvariantCulture)));
             var snake = game.Player;
             int Bodies() => GameObject.Find("Player/Body").GetComponentsInChildren<BodyUpdate>().Length;
             Assert.Equal((5, 5), (snake.GetLength(), Bodies()));
@@ -136,6 +140,17 @@ namespace Game.Tests
             snake.DownLength(1);
             Assert.True(lost);
             Assert.False(snake.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void A_snake_without_balls_that_runs_into_two_blocks_at_once_is_lost_on_the_first_hit_alone()
+        {
+            using var game = new GameScene(("StartBall", 0), ("RateSuccess", "False"));
+            game.Run("click btn_Start");
+            var before = GameScene.Track<Block>().ToDictionary(b => b, b => b.Value);
+            game.SteerTo(0.5f);
+            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+            Assert.Single(before, b => b.Key.Value != b.Value);
         }
 
         [Fact]
@@ -166,9 +181,20 @@ namespace Game.Tests
             Assert.False(GameObject.Find("ShareCamera"));
             Assert.False(PlayerPrefs.HasKey("ShareRewardTime"));
             Click("UI_Finish/btn_Share");
-            game.Run("wait 0.2", "send GALRALOR_Share ShareCallBack Success");
-            Assert.True((DateTime.Now - GameSave.Instance().ShareRewardTime).TotalSeconds < 5);
-            game.Run("click btn_More");
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                // The reward time is saved under one locale and read under another.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                game.Run("wait 0.2", "send GALRALOR_Share ShareCallBack Success");
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                Assert.True((DateTime.Now - GameSave.Instance().ShareRewardTime).TotalSeconds < 5);
+                game.Run("click btn_More");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal(1 + 5, game.Player.GetLength());
         }
     }
