@@ -103,6 +103,7 @@ public class GALRALOR_Share : MonoBehaviour
 			File.Delete(sspath);
 			Debug.Log(ssname + " deleted first!");
 		}
+		Texture2D image = this.screenshot;
 		if (ishoot)
 		{
 			// ReadPixels reads from the active render texture. The previous target is restored
@@ -114,11 +115,12 @@ public class GALRALOR_Share : MonoBehaviour
 		}
 		else
 		{
-			this.screenshot = this.noShootShare;
+			// The fallback picture is shared as it is; the buffer stays the capture's own.
+			image = this.noShootShare;
 		}
-		this.screenshot.Apply();
+		image.Apply();
 		yield return 0;
-		byte[] bytes = this.screenshot.EncodeToPNG();
+		byte[] bytes = image.EncodeToPNG();
 		File.WriteAllBytes(sspath, bytes);
 		this.imageUrl = sspath;
 		yield return 0;

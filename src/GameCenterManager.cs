@@ -294,15 +294,21 @@ public class GameCenterManager
             public ILeaderboard leaderBoard;
 
             /// <summary>
-            /// Copies values from the loaded leaderboard. It needs leaderBoard to be set, and
-            /// scores must hold at least one entry, because scores[0] is taken as the top score. An
-            /// empty board would throw here.
+            /// Copies values from the loaded leaderboard. It needs leaderBoard to be set. The
+            /// player's score and rank are taken only when the player has a score, and scores[0] is
+            /// taken as the top score only when the board has an entry.
             /// </summary>
             public void Update()
             {
-                this.localScore = leaderBoard.localUserScore.value;
-                this.rank = leaderBoard.localUserScore.rank;
-                this.maxScore = leaderBoard.scores[0].value;
+                if (leaderBoard.localUserScore != null)
+                {
+                    this.localScore = leaderBoard.localUserScore.value;
+                    this.rank = leaderBoard.localUserScore.rank;
+                }
+                if (leaderBoard.scores.Length > 0)
+                {
+                    this.maxScore = leaderBoard.scores[0].value;
+                }
             }
         }
     }
