@@ -81,7 +81,7 @@ public class Movement : AMovement
         Vector3 onXTimeAdd = (MoveOrder.x * 2.1f - Rigidbody.position.x) / deltaTime * Vector3.right;
         // If a full step would leave the body further from the target than it is now, the step is
         // halved to damp overshoot.
-        if (Mathf.Abs(MoveOrder.x * 2.1f - Rigidbody.position.x) < Mathf.Abs(MoveOrder.x * 2.1f - (onXTimeAdd.x + Rigidbody.position.x)))
+        if (Mathf.Abs(MoveOrder.x * 2.1f - Rigidbody.position.x) < Mathf.Abs(MoveOrder.x * 2.1f - (onXTimeAdd.x * deltaTime + Rigidbody.position.x)))
         {
             onXTimeAdd *= 0.5f;
         }

@@ -15,15 +15,15 @@ public class Star : ABlock
         {
             timeCount--;
         }
-        // The sine peaks at 0.5, so each half blends toward mid and back, e.g. 0.25 gives about
-        // 71% of the way.
+        // The sine peaks at 0.5, so the first half blends toward mid, e.g. 0.25 gives about 71% of
+        // the way, and the second half blends on from mid to the end colour.
         if (timeCount < 0.5)
         {
             spriteRenderer.color = Color.Lerp(from, mid, Mathf.Sin(Mathf.PI*timeCount));
         }
         else
         {
-            spriteRenderer.color = Color.Lerp(mid, to, Mathf.Sin(Mathf.PI * timeCount));
+            spriteRenderer.color = Color.Lerp(mid, to, 1 - Mathf.Sin(Mathf.PI * timeCount));
         }
     }
 

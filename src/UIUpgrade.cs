@@ -69,7 +69,7 @@ public class UIUpgrade : MonoBehaviour
 			imageDate = new UIUpgrade.ImageDate(component);
 			this.datas.Add(imageDate);
 		}
-		imageDate.time = 0.5f;
+		imageDate.time = this.timeLong;
 		imageDate.image.color = this.fromColor;
 		imageDate.from = startScreemPoint;
 		imageDate.image.transform.localPosition = startScreemPoint;

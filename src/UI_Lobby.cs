@@ -45,6 +45,8 @@ internal class UI_Lobby : UI_Base
 
 	private bool openSetting;
 
+	private IEnumerator menu;
+
 	private void Start()
 	{
 		this.btn_Model.onClick.AddListener(delegate()
@@ -219,8 +221,13 @@ internal class UI_Lobby : UI_Base
 		// The flag is toggled first so that the coroutine started below animates toward the new
 		// state.
 		this.openSetting = !this.openSetting;
-		base.StopCoroutine(this.OpenMenu());
-		base.StartCoroutine(this.OpenMenu());
+		// The running animation is stopped through the enumerator it was started with.
+		if (this.menu != null)
+		{
+			base.StopCoroutine(this.menu);
+		}
+		this.menu = this.OpenMenu();
+		base.StartCoroutine(this.menu);
 	}
 
 	/// <summary>
