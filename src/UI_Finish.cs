@@ -275,14 +275,7 @@ internal class UI_Finish : UI_Base
         System.TimeSpan cutTime = nowSaver.Subtract(nowTime).Duration();
         // While the share reward is still cooling down, the reward marker on the share button is
         // hidden; once it is over, the marker shows again.
-        if (cutTime.TotalSeconds < GameDefine.ShareRewardCD)
-        {
-            btn_Share.transform.GetChild(0).gameObject.SetActive(false);
-        }
-        else
-        {
-            btn_Share.transform.GetChild(0).gameObject.SetActive(true);
-        }
+        btn_Share.transform.GetChild(0).gameObject.SetActive(cutTime.TotalSeconds >= GameDefine.ShareRewardCD);
         btn_More.gameObject.SetActive(true);
         try
         {

@@ -63,6 +63,13 @@ namespace Game.Tests
                 Assert.True(Time.time < end, "timed out");
         }
 
+        /// <summary>Starts a game and runs it until the snake is lost and the finish screen shows.</summary>
+        public void LoseAGame()
+        {
+            Run("click btn_Start");
+            WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+        }
+
         /// <summary>Drags so that the snake heads for the lane at x.</summary>
         public void SteerTo(float x) =>
             Run($"drag {(x / 2.1f - Joystick.Instance.GetMoveHorizontal()) * Screen.width / (2 * GameDefine.ControllerSensibility)}");

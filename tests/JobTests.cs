@@ -196,8 +196,7 @@ namespace Game.Tests
         public void Losing_shows_the_result_and_counts_the_round()
         {
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"));
-            game.Run("click btn_Start");
-            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+            game.LoseAGame();
             game.Run("wait 3");
             Assert.Contains("AndroidSDK: rating asked", game.Log);
             int score = GameSave.Instance().Score;
@@ -230,8 +229,7 @@ namespace Game.Tests
         public void Home_returns_to_the_lobby_with_a_new_track_and_snake()
         {
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"));
-            game.Run("click btn_Start");
-            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+            game.LoseAGame();
             game.Run("click btn_ReturnHome", "wait 1");
             Assert.True(UIManager.Instance.IsOpend("UI_Lobby") && !UIManager.Instance.IsOpend("UI_Finish"));
             Assert.Equal(GameSave.Instance().Best.ToString(), GameScene.Text("Canvas/UI_Lobby/BestScore"));

@@ -8,12 +8,6 @@ namespace Game.Tests
     {
         static GameCenterManager.BoardInfo Board => GameCenterManager.Instance.boardInfos[(int)GameSave.Instance().GameModel];
 
-        static void LoseAGame(GameScene game)
-        {
-            game.Run("click btn_Start");
-            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
-        }
-
         [Fact]
         public void The_rank_button_uploads_a_higher_local_best_and_shows_the_board()
         {
@@ -29,7 +23,7 @@ namespace Game.Tests
         public void Leaving_a_game_uploads_its_new_best()
         {
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"), ("GameModel", 1));
-            LoseAGame(game);
+            game.LoseAGame();
             game.Run("click btn_ReturnHome");
             Assert.True(GameSave.Instance().Best > 0);
             Assert.Equal(GameSave.Instance().Best, Board.localScore);
@@ -42,7 +36,7 @@ namespace Game.Tests
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"));
             GameCenterManager.Instance.ReportScore(500, "Best_Score1", ok => Assert.True(ok));
             Assert.Equal(500, Board.localScore);
-            LoseAGame(game);
+            game.LoseAGame();
             Assert.InRange(GameSave.Instance().Best, 1, 499);
             game.Run("click btn_ReturnHome");
             Assert.Equal(500, GameSave.Instance().Best);

@@ -11,12 +11,6 @@ namespace Game.Tests
     /// <summary>The rules, branches and error paths the jobs rest on, related cases grouped.</summary>
     public class RuleTests
     {
-        static void LoseAGame(GameScene game, string button = "btn_Start")
-        {
-            game.Run("click " + button);
-            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
-        }
-
         /// <summary>Runs a button's click through its listeners, shown or hidden.</summary>
         static void Click(string path) => UIManager.Instance.transform.Find(path).GetComponent<Button>().onClick.Invoke();
 
@@ -25,13 +19,13 @@ namespace Game.Tests
         {
             using (var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"), ("BestOrdnary", 1000), ("GameCount", 5), ("NoBreakCount", 3)))
             {
-                LoseAGame(game);
+                game.LoseAGame();
                 Assert.Equal((6, 4), (GameSave.Instance().GameCount, GameSave.Instance().NoBreakCount));
                 Assert.Equal("1000", GameScene.Text("Canvas/UI_Finish/Best/Text"));
             }
             using (var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"), ("BestOrdnary", 5), ("GameCount", 5), ("NoBreakCount", 3)))
             {
-                LoseAGame(game);
+                game.LoseAGame();
                 Assert.Equal((6, 0), (GameSave.Instance().GameCount, GameSave.Instance().NoBreakCount));
                 int score = GameSave.Instance().Score;
                 Assert.Equal(score, GameSave.Instance().Best);
@@ -175,7 +169,7 @@ namespace Game.Tests
         public void A_share_that_succeeds_gives_a_longer_snake_next_game_and_one_that_fails_nothing()
         {
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"));
-            LoseAGame(game);
+            game.LoseAGame();
             Click("UI_Finish/btn_Share");
             game.Run("wait 0.2", "send GALRALOR_Share ShareCallBack Fail");
             Assert.False(GameObject.Find("ShareCamera"));
