@@ -132,7 +132,7 @@ public static class Program
         if (player != null && player.gameObject.activeInHierarchy)
             Console.WriteLine($"snake: length {player.GetLength()} at {player.transform.position}, colour {player.transform.GetChild(1).GetComponent<MeshRenderer>().material.color}, invincible {Player.wudi}");
         var track = Manager_Game.Instance.manager_Scene;
-        Console.WriteLine($"track: rows {string.Join(" ", track.aseet.Keys.OrderBy(k => k))}; floor {track.FloorRoot.GetChild(0).GetComponent<MeshRenderer>().material.mainTexture?.name}");
+        Console.WriteLine($"track: rows {string.Join(" ", track.parts.Keys.OrderBy(k => k))}; floor {track.FloorRoot.GetChild(0).GetComponent<MeshRenderer>().material.mainTexture?.name}");
         Console.WriteLine($"fog: {RenderSettings.fogColor}");
         Console.WriteLine("mixer: " + string.Join(", ", new[] { "MasterVolume", "MusicVolume", "SFXVolume", "OrdnaryVolume", "SpecialVolume" }
             .Select(p => Scene.Mixer.GetFloat(p, out float v) ? $"{p} {v}" : p)));

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class BuildRule
 {
-    private static EntityManager sugerManager;
+    private static EntityManager sugarManager;
     private static EntityManager blockManager;
     private static EntityManager starManager;
     /// <summary>
@@ -46,8 +46,8 @@ public class BuildRule
         if (instance == null)
         {
             instance = new BuildRule();
-            Sugar suger = Resources.Load<Sugar>("ObjGrid/Sugar");
-            sugerManager = new EntityManager(suger);
+            Sugar sugar = Resources.Load<Sugar>("ObjGrid/Sugar");
+            sugarManager = new EntityManager(sugar);
             Block block = Resources.Load<Block>("ObjGrid/block");
             blockManager = new EntityManager(block);
             Star star = Resources.Load<Star>("ObjGrid/star");
@@ -82,9 +82,9 @@ public class BuildRule
         {
             bool full = false;//是否吃满整个地图
             int fullBlockPoint = 0;//满块的数值
-            int spamBallNumPoint = 0;//生成球的数值
+            int spawnBallNumPoint = 0;//生成球的数值
             int zeroNum = 0;//地图上有多少个空块
-            List<int> suger = new List<int>();
+            List<int> sugars = new List<int>();
             //每行有几个空格，是否生成球的规则
             //暂时来说，now只有几率为0或1
             if (nextFullBlockIndex == index)
@@ -107,14 +107,14 @@ public class BuildRule
                 //3-6个球
                 if (Random.Range(0, 101) > GameDefine.AddBallNum1)
                 {
-                    spamBallNumPoint = Random.Range(1, 3);
-                    suger.Add(spamBallNumPoint);
+                    spawnBallNumPoint = Random.Range(1, 3);
+                    sugars.Add(spawnBallNumPoint);
                     if (Random.Range(0, 101) > GameDefine.AddBallNum2)
                     {
                         // A second sugar raises the first one's value by 1 to 3 and takes the base
                         // value itself; only the base value goes into allFixBallNum.
-                        suger[0] += Random.Range(1, 4);
-                        suger.Add(spamBallNumPoint);
+                        sugars[0] += Random.Range(1, 4);
+                        sugars.Add(spawnBallNumPoint);
                     }
                 }
 
@@ -164,9 +164,9 @@ public class BuildRule
             lastLineBlockCount = zeroNum;
 
             //是否需要反悔球的数值
-            if (suger.Count > 0)
+            if (sugars.Count > 0)
             {
-                allFixBallNum += spamBallNumPoint;
+                allFixBallNum += spawnBallNumPoint;
             }
             List<int> blocks = new List<int>();
             blocks.Add(0);
@@ -176,7 +176,7 @@ public class BuildRule
             blocks.Add(4);
             // Rows place blocks first, then sugar, each on a distinct lane from 0 to 4 with no
             // repeats, so count must stay at most 5.
-            int blocksCount = zeroNum + suger.Count;//每行的数量
+            int blocksCount = zeroNum + sugars.Count;//每行的数量
             bool pointFull = false;
             for (int i = 0; i < blocksCount; i++)
             {
@@ -213,12 +213,12 @@ public class BuildRule
                     }
                     zeroNum--;
                 }
-                else if (suger.Count > 0)
+                else if (sugars.Count > 0)
                 {
                     position += Vector3.up * -0.3f;
-                    obj = sugerManager.Creat(root, position, Vector3.zero);
-                    ((Sugar)obj).SetPoint(suger[0]);
-                    suger.RemoveAt(0);
+                    obj = sugarManager.Creat(root, position, Vector3.zero);
+                    ((Sugar)obj).SetPoint(sugars[0]);
+                    sugars.RemoveAt(0);
                 }
                 objs.Add(obj);
             }

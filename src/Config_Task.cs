@@ -202,7 +202,7 @@ public abstract class ATask_Daily : ITask
         taskName = aTaskName;
     }
 
-    public List<IReward> GetRewardsAseet()
+    public List<IReward> GetRewards()
     {
         return rewards;
     }
@@ -210,10 +210,10 @@ public abstract class ATask_Daily : ITask
     /// Grants every reward, then reports the goal as finished, so the rewards are handed out before
     /// the finish is reported.
     /// </summary>
-    public void ReacheITask()
+    public void ReachTask()
     {
         Debug.Log("完成任务类型" + taskEvent.TermType + "值" + taskEvent.EventValue);
-        List<IReward> rewards = GetRewardsAseet();
+        List<IReward> rewards = GetRewards();
         foreach (IReward reward in rewards)
         {
             reward.ReachedReward();
@@ -258,11 +258,11 @@ public class Task_Total_Block : ATask_Daily
             Debug.Log("数据进行比较,,,类型:" + taskEvent.TermType + "当前" + nowEvent.EventValue + "总值" + taskEvent.EventValue);
             UI_Game.current.UpdateTaskUI((int)taskEvent.TermType, nowEvent.EventValue, taskEvent.EventValue);
             // This check is not guarded against a goal already met, so every later matching event
-            // calls ReacheITask again and grants the rewards again.
+            // calls ReachTask again and grants the rewards again.
             if (nowEvent.EventValue >= taskEvent.EventValue)
             {
                 Debug.Log("完成任务,,,类型:" + taskEvent.TermType + "完成任务");
-                ReacheITask();
+                ReachTask();
             }
         }
     }
@@ -287,7 +287,7 @@ public class Task_Total_Score : ATask_Daily
             UI_Game.current.UpdateTaskUI((int)taskEvent.TermType, nowEvent.EventValue, taskEvent.EventValue);
             if (nowEvent.EventValue >= taskEvent.EventValue)
             {
-                ReacheITask();
+                ReachTask();
             }
         }
     }
@@ -312,7 +312,7 @@ public class Task_Total_Sugar : ATask_Daily
             UI_Game.current.UpdateTaskUI((int)taskEvent.TermType, nowEvent.EventValue, taskEvent.EventValue);
             if (nowEvent.EventValue >= taskEvent.EventValue)
             {
-                ReacheITask();
+                ReachTask();
             }
         }
     }

@@ -11,7 +11,7 @@ public class GALRALOR_Share : MonoBehaviour
 
 	private GameEvent FailShareCallBack;
 
-	private GameEvent ShotSuccessCallBAck;
+	private GameEvent ShotSuccessCallBack;
 
 	private int capWidth;
 
@@ -80,7 +80,7 @@ public class GALRALOR_Share : MonoBehaviour
 	{
 		this.OkShareCallBack = ok;
 		this.FailShareCallBack = fail;
-		this.ShotSuccessCallBAck = shot;
+		this.ShotSuccessCallBack = shot;
 		base.StartCoroutine(this.ScreenShot(true));
 	}
 
@@ -88,7 +88,7 @@ public class GALRALOR_Share : MonoBehaviour
 	{
 		this.OkShareCallBack = ok;
 		this.FailShareCallBack = fail;
-		this.ShotSuccessCallBAck = new GameEvent(this.OnShareImage);
+		this.ShotSuccessCallBack = new GameEvent(this.OnShareImage);
 		base.StartCoroutine(this.ScreenShot(false));
 	}
 
@@ -124,11 +124,11 @@ public class GALRALOR_Share : MonoBehaviour
 		File.WriteAllBytes(sspath, bytes);
 		this.imageUrl = sspath;
 		yield return 0;
-		if (this.ShotSuccessCallBAck != null)
+		if (this.ShotSuccessCallBack != null)
 		{
-			this.ShotSuccessCallBAck();
+			this.ShotSuccessCallBack();
 			// Cleared after the call so each callback fires once per capture.
-			this.ShotSuccessCallBAck = null;
+			this.ShotSuccessCallBack = null;
 		}
 		yield break;
 	}

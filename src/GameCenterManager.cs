@@ -99,11 +99,11 @@ public class GameCenterManager
             // The score fields in BoardInfo are filled only when the load reports success.
             boardInfos[0].leaderBoard = Social.CreateLeaderboard();
             boardInfos[0].leaderBoard.id = boardInfos[0].LeaderboardId;
-            boardInfos[0].leaderBoard.LoadScores(HandLoadleLeaderboard0);
+            boardInfos[0].leaderBoard.LoadScores(HandleLeaderboardLoaded0);
             
             boardInfos[1].leaderBoard = Social.CreateLeaderboard();
             boardInfos[1].leaderBoard.id = boardInfos[1].LeaderboardId;
-            boardInfos[1].leaderBoard.LoadScores(HandLoadleLeaderboard1);
+            boardInfos[1].leaderBoard.LoadScores(HandleLeaderboardLoaded1);
         }
         else
         {
@@ -120,16 +120,16 @@ public class GameCenterManager
     /// Load-completion handler for board 0. On failure, the previous localScore, rank and maxScore
     /// stay as they were.
     /// </summary>
-    public void HandLoadleLeaderboard0(bool isbool)
+    public void HandleLeaderboardLoaded0(bool success)
     {
-        if (isbool)
+        if (success)
         {
             boardInfos[0].Update();
         }
     }
-    public void HandLoadleLeaderboard1(bool isbool)
+    public void HandleLeaderboardLoaded1(bool success)
     {
-        if (isbool)
+        if (success)
         {
             boardInfos[1].Update();
         }
@@ -188,7 +188,7 @@ public class GameCenterManager
             uploadScoreCallback(true);
             boardInfos[0].leaderBoard = Social.CreateLeaderboard();
             boardInfos[0].leaderBoard.id = LeaderboardId[0];
-            boardInfos[0].leaderBoard.LoadScores(HandLoadleLeaderboard0);
+            boardInfos[0].leaderBoard.LoadScores(HandleLeaderboardLoaded0);
         }
         else
         {
@@ -204,7 +204,7 @@ public class GameCenterManager
             uploadScoreCallback(true);
             boardInfos[1].leaderBoard = Social.CreateLeaderboard();
             boardInfos[1].leaderBoard.id = LeaderboardId[1];
-            boardInfos[1].leaderBoard.LoadScores(HandLoadleLeaderboard1);
+            boardInfos[1].leaderBoard.LoadScores(HandleLeaderboardLoaded1);
         }
         else
         {

@@ -626,23 +626,19 @@ public class GameDefine
     /// 身体半径
 
     /// </summary>
-    static float bodyRdius = 0.4f;
+    static float bodyRadius = 0.4f;
 
-    /// <summary>
-    /// The PlayerPrefs key is "BodyRadius", which is spelled differently from the field name.
-    /// Changing the key would lose values already saved on devices.
-    /// </summary>
     internal static float BodyRadius
     {
         get
         {
-            bodyRdius = PlayerPrefs.GetFloat("BodyRadius", bodyRdius);
-            return bodyRdius;
+            bodyRadius = PlayerPrefs.GetFloat("BodyRadius", bodyRadius);
+            return bodyRadius;
         }
         set
         {
-            bodyRdius = value;
-            PlayerPrefs.SetFloat("BodyRadius", bodyRdius);
+            bodyRadius = value;
+            PlayerPrefs.SetFloat("BodyRadius", bodyRadius);
             PlayerPrefs.Save();
         }
     }

@@ -15,13 +15,13 @@ public interface ITask
         get;
         set;
     }
-    List<IReward> GetRewardsAseet();
+    List<IReward> GetRewards();
     /// <summary>
     /// A task binds rewards to one event; CompareIEvent checks an incoming event against it, and
-    /// ReacheITask fires on completion.
+    /// ReachTask fires on completion.
     /// </summary>
     void InitTask(List<IReward> aRewards, IEvent aTaskEvent, string description, string taskName);
-    void ReacheITask();
+    void ReachTask();
     void CompareIEvent(IEvent aTaskEvent);
     IEvent GetEvent();
 }

@@ -5,8 +5,8 @@ class Joystick : MonoBehaviour, IController
     private static Joystick _instance;
     public static Joystick Instance { get { return _instance; } }
 
-    private float lastMosuePointX = 0;
-    float waitRBHZL = 0;
+    private float lastMousePointX = 0;
+    float rebornMoveHorizontal = 0;
     private float moveHorizontal;
     private float lastMoveHorizontal;
     private float moveThrottle = 1;
@@ -24,14 +24,14 @@ class Joystick : MonoBehaviour, IController
 
     internal void Reborn()
     {
-        moveHorizontal = waitRBHZL;
+        moveHorizontal = rebornMoveHorizontal;
     }
 
     private void OnDisable()
     {
         // The value is kept when disabled so Reborn can restore it, while OnEnable sets it back to
         // zero.
-        waitRBHZL = moveHorizontal;
+        rebornMoveHorizontal = moveHorizontal;
     }
     public float GetMoveHorizontal()
     {
@@ -60,14 +60,14 @@ class Joystick : MonoBehaviour, IController
             if (!open)
             {
                 //记录点击位置
-                lastMosuePointX = Input.mousePosition.x;
+                lastMousePointX = Input.mousePosition.x;
                 lastMoveHorizontal = moveHorizontal;
             }
         }
 
         if (Input.GetMouseButton(0))
         {
-            float valueX = Input.mousePosition.x - lastMosuePointX;
+            float valueX = Input.mousePosition.x - lastMousePointX;
             valueX = Mathf.Min(valueX, Screen.width);
             // A drag across the full screen width adds twice the sensitivity; with sensitivity 1 a
             // half-width drag adds 1.
@@ -76,7 +76,7 @@ class Joystick : MonoBehaviour, IController
             // Clamped to -1..1, the lane range that Movement scales by 2.1.
             moveHorizontal = Mathf.Min(1f, moveHorizontal);
             moveHorizontal = Mathf.Max(-1f, moveHorizontal);
-            lastMosuePointX = Input.mousePosition.x;
+            lastMousePointX = Input.mousePosition.x;
         }
     }
 }

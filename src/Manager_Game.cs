@@ -70,14 +70,14 @@ public class Manager_Game : MonoBehaviour
 
                 // Each mode sets its own player HSV colour and floor texture. UpdateFloor runs
                 // after the texture swap so the floor picks it up.
-                Player.defaltHSV = new HSV(40, 96, 67);
+                Player.defaultHSV = new HSV(40, 96, 67);
                 Player.UpdateColor();
                 manager_Scene.FloorRoot.GetChild(0).GetComponent<MeshRenderer>().material.mainTexture = Resources.Load<Texture>("Image/CrazyFloor");
                 manager_Scene.UpdateFloor();
                 break;
             case GameModel.ordnary:
 
-                Player.defaltHSV = new HSV(350, 83, 67);
+                Player.defaultHSV = new HSV(350, 83, 67);
                 Player.UpdateColor();
                 manager_Scene.FloorRoot.GetChild(0).GetComponent<MeshRenderer>().material.mainTexture = Resources.Load<Texture>("Image/DefaultFloor");
                 manager_Scene.UpdateFloor();

@@ -7,7 +7,7 @@ public class Manager_Player : MonoBehaviour
     public static Manager_Player Instance { get { return instance; } }
 
     internal GameEvent OnCreatPlayer;
-    internal GameEvent OnDestroyplayer;
+    internal GameEvent OnDestroyPlayer;
 
     Dictionary<int, EntityManager> managers;
     /// <summary>

@@ -8,10 +8,10 @@ public class Manager_Scene : MonoBehaviour
     public Transform FloorRoot;
 
     private SceneLinePart sceneLine;
-    public Dictionary<int, SceneLinePart> aseet = new Dictionary<int, SceneLinePart>();
+    public Dictionary<int, SceneLinePart> parts = new Dictionary<int, SceneLinePart>();
 
     private Dictionary<int, GameObject> floors = new Dictionary<int, GameObject>();
-    private List<GameObject> RecyycleFloor = new List<GameObject>();
+    private List<GameObject> RecycleFloor = new List<GameObject>();
 
     private int nowPartZ = -1;
     private int nowFloorZ = -1;
@@ -55,7 +55,7 @@ public class Manager_Scene : MonoBehaviour
     /// <param name="point">角色的世界坐标</param>
     /// <param name="cellSize">地图冲 单块组件的长度</param>
     /// <returns></returns>
-    private int GetPosInTitle(float point, float cellSize)
+    private int GetPosInTile(float point, float cellSize)
     {
         // Rounds to the nearest cell, so with partZ 6 a z of 8.9 gives 1 and 9.1 gives 2; negative
         // positions give negative indices.
@@ -77,7 +77,7 @@ public class Manager_Scene : MonoBehaviour
         {
             OnCreateLine(z);
         }
-        return aseet[z];
+        return parts[z];
     }
     /// <summary>
     /// 是否存在该序号的组件
@@ -86,7 +86,7 @@ public class Manager_Scene : MonoBehaviour
     /// <returns></returns>
     private bool HavePart(int z)
     {
-        if (!aseet.ContainsKey(z))
+        if (!parts.ContainsKey(z))
         {
             return false;
         }
@@ -98,10 +98,10 @@ public class Manager_Scene : MonoBehaviour
     /// <param name="z">序号</param>
     private void RemovePartZ(int z)
     {
-        if (aseet.ContainsKey(z))
+        if (parts.ContainsKey(z))
         {
-            aseet[z].DeleteAll();
-            aseet.Remove(z);
+            parts[z].DeleteAll();
+            parts.Remove(z);
         }
     }
     #endregion
@@ -123,9 +123,9 @@ public class Manager_Scene : MonoBehaviour
     public void UpdateScene(Vector3 viewWorldPosition)
     {
 
-        SetMapFromPart(GetPosInTitle(viewWorldPosition.z, partZ));
+        SetMapFromPart(GetPosInTile(viewWorldPosition.z, partZ));
 
-        SetMapFromFloor(GetPosInTitle(viewWorldPosition.z, floorZ));
+        SetMapFromFloor(GetPosInTile(viewWorldPosition.z, floorZ));
     }
 
     private void SetMapFromFloor(int zPoint)
@@ -137,10 +137,10 @@ public class Manager_Scene : MonoBehaviour
             for (int i = zPoint - 3; i < zPoint + GameDefine.FloorMaps; i++)
             {
                 GameObject newFloor;
-                if (RecyycleFloor.Count != 0)
+                if (RecycleFloor.Count != 0)
                 {
-                    newFloor = RecyycleFloor[0];
-                    RecyycleFloor.RemoveAt(0);
+                    newFloor = RecycleFloor[0];
+                    RecycleFloor.RemoveAt(0);
                 }
                 else
                 {
@@ -148,7 +148,7 @@ public class Manager_Scene : MonoBehaviour
                     newFloor.SetActive(true);
                 }
                 // A floor taken for a key that already exists is renamed but not placed or stored;
-                // it stays live outside both floors and RecyycleFloor.
+                // it stays live outside both floors and RecycleFloor.
                 if (!floors.ContainsKey(i + 1))
                 {
                     floors.Add(i + 1, newFloor);
@@ -167,7 +167,7 @@ public class Manager_Scene : MonoBehaviour
                 if (item < zPoint - 2)
                 {
                     floors[item].SetActive(false);
-                    RecyycleFloor.Add(floors[item]);
+                    RecycleFloor.Add(floors[item]);
                     floors.Remove(item);
                 }
             }
@@ -176,10 +176,10 @@ public class Manager_Scene : MonoBehaviour
             if (!floors.ContainsKey(zPoint + GameDefine.FloorMaps))
             {
                 GameObject newFloor;
-                if (RecyycleFloor.Count != 0)
+                if (RecycleFloor.Count != 0)
                 {
-                    newFloor = RecyycleFloor[0];
-                    RecyycleFloor.RemoveAt(0);
+                    newFloor = RecycleFloor[0];
+                    RecycleFloor.RemoveAt(0);
                     newFloor.name = (zPoint + GameDefine.FloorMaps) + "";
                     newFloor.SetActive(true);
                     floors.Add(zPoint + GameDefine.FloorMaps, newFloor);
@@ -205,7 +205,7 @@ public class Manager_Scene : MonoBehaviour
     {
         if (zPoint != nowPartZ)
         {
-            foreach (var item in new List<int>(aseet.Keys))
+            foreach (var item in new List<int>(parts.Keys))
             {
                 // Parts more than mapSizeZ+2 indices behind are deleted; with mapSizeZ 8 and
                 // zPoint 20, keys below 10 go.
@@ -252,9 +252,9 @@ public class Manager_Scene : MonoBehaviour
         CreatLinePart(z, obj.transform);
         // When the key is already present, the new object is kept in the scene but not tracked, so
         // RemovePartZ never deletes it.
-        if (!aseet.ContainsKey(z))
+        if (!parts.ContainsKey(z))
         {
-            aseet.Add(z, sceneLine);
+            parts.Add(z, sceneLine);
         }
     }
 
@@ -276,22 +276,22 @@ public class Manager_Scene : MonoBehaviour
         sceneLine = null;
         // Parts are cleared through their own DeleteAll, floors are destroyed outright; both
         // dictionaries and the pool end empty.
-        foreach (var item in aseet.Values)
+        foreach (var item in parts.Values)
         {
             item.DeleteAll();
         }
-        aseet.Clear();
+        parts.Clear();
 
         foreach (var item in floors.Values)
         {
             Destroy(item);
         }
-        foreach (var item in RecyycleFloor)
+        foreach (var item in RecycleFloor)
         {
             Destroy(item);
         }
 
         floors.Clear();
-        this.RecyycleFloor.Clear();
+        this.RecycleFloor.Clear();
     }
 }

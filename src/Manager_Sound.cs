@@ -121,14 +121,14 @@ public class Manager_Sound : MonoBehaviour
 
     public void FadeOutSpecialMusic(float FadeTime)
     {
-        FadeOutSFXVolume(FadeTime);
+        FadeOutSpecialMusicVolume(FadeTime);
     }
 
     /// <summary>
     /// 渐弱背景音乐
     /// </summary>
     /// <param name="FadeTime"></param>
-    private void FadeOutSFXVolume(float FadeTime)
+    private void FadeOutSpecialMusicVolume(float FadeTime)
     {
         // A FadeTime of zero or less ends the fade by switching back to the ordinary track.
         if (FadeTime <= 0)

@@ -13,11 +13,11 @@ public struct HSV
     int v2;
     int v3;
 
-    public HSV(float v1, float v2, float v3) : this()
+    public HSV(float h, float s, float v) : this()
     {
-        h = v1;
-        s = v2;
-        v = v3;
+        this.h = h;
+        this.s = s;
+        this.v = v;
     }
 }
 /// <summary>
@@ -93,7 +93,7 @@ public class Player : AEntity
     /// <summary>
     /// 无敌持续时间
     /// </summary>
-    float wuDitime = 0;
+    float wudiTime = 0;
 
     //移动对象
     public Movement movement;
@@ -134,13 +134,13 @@ public class Player : AEntity
 
         blockCollider.Clear();
         wudi =false;
-        wuDitime = 0;
+        wudiTime = 0;
         time = 0;
     }
 
     internal void UpdateColor()
     {
-        SetColor(defaltHSV.h, defaltHSV.s, defaltHSV.v);
+        SetColor(defaultHSV.h, defaultHSV.s, defaultHSV.v);
     }
 
     /// <summary>
@@ -153,14 +153,14 @@ public class Player : AEntity
         this.value += value;
         for (int i = 0; i < value; i++)
         {
-            BodyUpdate gameObject = (BodyUpdate)bodyManager.Creat(GameObject.Find("Player/Body").transform, Vector3.up * -0.35f, Vector3.zero);
-            bodys.Add(gameObject);
+            BodyUpdate body = (BodyUpdate)bodyManager.Creat(GameObject.Find("Player/Body").transform, Vector3.up * -0.35f, Vector3.zero);
+            bodys.Add(body);
 
             // Each new segment copies the current colour of head child 1, so segments added while
             // invincible match the flash.
             Color color = transform.GetChild(1).GetComponent<MeshRenderer>().material.color;
             Color.RGBToHSV(color, out float h, out float s, out float v);
-            SetBodyColor(gameObject, 360 * h, 100 * s, 100 * v);
+            SetBodyColor(body, 360 * h, 100 * s, 100 * v);
         }
         GetComponentInChildren<TextMesh>().text = GetLength()+ string.Empty;
     }
@@ -180,7 +180,7 @@ public class Player : AEntity
         {
             // Five segments per second of remaining invincibility take the flash colour, e.g. 1s
             // left colours the first 5 and resets the rest, so the glow shrinks from the tail.
-            int i = Mathf.RoundToInt(wuDitime / 0.2f);
+            int i = Mathf.RoundToInt(wudiTime / 0.2f);
             if(i <  bodys.Count)
             {
                 for (int j = 0; j < i; j++)
@@ -189,7 +189,7 @@ public class Player : AEntity
                 }
                 for (int j = i; j < bodys.Count; j++)
                 {
-                    SetBodyColor(bodys[j],defaltHSV.h,defaltHSV.s,defaltHSV.v);
+                    SetBodyColor(bodys[j],defaultHSV.h,defaultHSV.s,defaultHSV.v);
                 }
             }
             else
@@ -324,7 +324,7 @@ public class Player : AEntity
     }
 
     [SerializeField]
-    public static HSV defaltHSV=new HSV(350,83,67);
+    public static HSV defaultHSV=new HSV(350,83,67);
 
     private void OnCollisionEnter(Collision other)
     {
@@ -441,21 +441,21 @@ public class Player : AEntity
                 // Pending time is added at four times real speed, so the timer climbs over a short
                 // span before counting down.
                 float t = Time.deltaTime * 4;
-                wuDitime += t;
+                wudiTime += t;
                 increaseWudiTime -= t;
             }
-            wuDitime -= Time.deltaTime;
-            nowWudiColor = Mathf.RoundToInt(wuDitime / cdColorTime);
+            wudiTime -= Time.deltaTime;
+            nowWudiColor = Mathf.RoundToInt(wudiTime / cdColorTime);
             ShowWudiColor(nowWudiColor);
-            if (wuDitime <= 0)
+            if (wudiTime <= 0)
             {
                 UpdateColor();
                 Player.wudi = false;
             }
             // Under two seconds left, the special music fades by the time remaining.
-            if (wuDitime <= 2)
+            if (wudiTime <= 2)
             {
-                Manager_Sound.Instance.FadeOutSpecialMusic(wuDitime);
+                Manager_Sound.Instance.FadeOutSpecialMusic(wudiTime);
             }
         }
         else

@@ -12,7 +12,7 @@ public class Sugar : AItem
     {
         available = true;
 
-        Color color =Color.HSVToRGB(Player.defaltHSV.h/360,Player.defaltHSV.s/100, Player.defaltHSV.v / 100);
+        Color color =Color.HSVToRGB(Player.defaultHSV.h/360,Player.defaultHSV.s/100, Player.defaultHSV.v / 100);
 
         GetComponent<MeshRenderer>().material.color = color;
         GetComponentInChildren<TextMesh>().text = point + string.Empty;

@@ -97,7 +97,7 @@ class UIManager : MonoBehaviour
         return ui;
     }
 
-    internal bool IsOpend(string name)
+    internal bool IsOpened(string name)
     {
         try
         {

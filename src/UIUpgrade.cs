@@ -50,7 +50,7 @@ public class UIUpgrade : MonoBehaviour
 	/// Reuses the first star whose time has run out. A clone of the hidden template is made only
 	/// when every star is still animating, so the list grows to the most stars shown at once.
 	/// </summary>
-	public void ShowStarUpgrade(Vector3 startScreemPoint)
+	public void ShowStarUpgrade(Vector3 startScreenPoint)
 	{
 		UIUpgrade.ImageDate imageDate = null;
 		Vector2 sizeDelta = UIManager.Instance.Canvas.transform.GetComponent<RectTransform>().sizeDelta;
@@ -71,8 +71,8 @@ public class UIUpgrade : MonoBehaviour
 		}
 		imageDate.time = this.timeLong;
 		imageDate.image.color = this.fromColor;
-		imageDate.from = startScreemPoint;
-		imageDate.image.transform.localPosition = startScreemPoint;
+		imageDate.from = startScreenPoint;
+		imageDate.image.transform.localPosition = startScreenPoint;
 		imageDate.image.transform.localEulerAngles = Vector3.zero;
 		imageDate.image.transform.localScale = this.fromScale;
 	}

@@ -41,7 +41,7 @@ internal class UI_Finish : UI_Base
         ShareBestLabel = GameObject.Find("ShareCamera/Canvas/Best/Text").GetComponent<Text>();
 
         btn_Reborn.onClick.AddListener(RebornGame);
-        btn_More.onClick.AddListener(MoreOnece);
+        btn_More.onClick.AddListener(MoreOnce);
         btn_ReturnHome.onClick.AddListener(ReturnHome);
         btn_NoThank.onClick.AddListener(NoReborn);
 
@@ -101,7 +101,7 @@ internal class UI_Finish : UI_Base
     private void OnEnable()
     {
         Show_Btn();
-        UdateResultData();
+        UpdateResultData();
         btn_Share.gameObject.SetActive(false);
         Debug.Log(btn_ReturnHome.transform.localPosition);    
     }
@@ -111,7 +111,7 @@ internal class UI_Finish : UI_Base
 
     }
 
-    private void UdateResultData()
+    private void UpdateResultData()
     {
         Debug.Log("UpdateBest----------------------------------///////////////" + GameSave.Instance().Score + "          " + GameSave.Instance().Best);
         score.text = GameSave.Instance().Score + string.Empty;
@@ -161,7 +161,7 @@ internal class UI_Finish : UI_Base
         Debug.Log("UI_GameEnd VideoCancelBack");
     }
 
-    private void MoreOnece()
+    private void MoreOnce()
     {
         if (reStart != null)
         {
@@ -188,9 +188,9 @@ internal class UI_Finish : UI_Base
         // isreborn is set to true right away, so the revive buttons stay hidden and the screen
         // goes straight to the no-revive results.
         isreborn = true;
-        UdateResultData();
+        UpdateResultData();
         // The save calls back here to redraw when the best changes.
-        GameSave.Instance().UpdateBest = UdateResultData;
+        GameSave.Instance().UpdateBest = UpdateResultData;
 
         lastTime = Mathf.RoundToInt(timeflow);
         timeflow = isreborn ? 0 : 5;

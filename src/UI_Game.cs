@@ -68,11 +68,11 @@ public class UI_Game : UI_Base
         }
     }
 
-    public void StartGameOpenTask(bool witch)
+    public void StartGameOpenTask(bool open)
     {
         // All goal panels are assumed to share one parent, which is switched on or off as a whole.
         if (TaskPads.Length > 0)
-            TaskPads[0].parent.gameObject.SetActive(witch);
+            TaskPads[0].parent.gameObject.SetActive(open);
     }
 
     private void OnEnable()

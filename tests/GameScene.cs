@@ -67,7 +67,7 @@ namespace Game.Tests
         public void LoseAGame()
         {
             Run("click btn_Start");
-            WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+            WaitUntil(() => UIManager.Instance.IsOpened("UI_Finish"));
         }
 
         /// <summary>Drags so that the snake heads for the lane at x.</summary>

@@ -27,7 +27,7 @@ namespace Game.Tests
         {
             using var game = new GameScene(("GameModel", 1), ("BestCrazy", 42), ("ScoreCrazy", 7), ("ShareRewardTime", DateTime.Now.ToString(CultureInfo.InvariantCulture)));
             game.Run("wait 1");
-            Assert.True(UIManager.Instance.IsOpend("UI_Lobby"));
+            Assert.True(UIManager.Instance.IsOpened("UI_Lobby"));
             Assert.Equal("42", GameScene.Text("Canvas/UI_Lobby/BestScore"));
             Assert.Equal("7", GameScene.Text("Canvas/UI_Lobby/NowScore"));
             Assert.Equal(5 + 5 + 5, game.Player.GetLength());
@@ -83,7 +83,7 @@ namespace Game.Tests
         {
             using var game = new GameScene(("GameModel", 1));
             game.Run("click btn_Start");
-            Assert.True(UIManager.Instance.IsOpend("UI_Game") && !UIManager.Instance.IsOpend("UI_Lobby"));
+            Assert.True(UIManager.Instance.IsOpened("UI_Game") && !UIManager.Instance.IsOpened("UI_Lobby"));
             Assert.Equal(new[] { "0/100", "0/2", "0/2" }, new[] { "Score", "Block", "Sugar" }.Select(t => GameScene.Text("Canvas/UI_Game/Tasks/Task" + t + "/Text")));
             Assert.True(Scene.OrdnaryMusic.isPlaying);
             game.Run("wait 3");
@@ -110,7 +110,7 @@ namespace Game.Tests
             using var game = new GameScene(("StartBall", 300));
             game.Run("click btn_Start");
             game.WaitUntil(() => game.Player.transform.position.z > 130, 40);
-            var rows = Manager_Game.Instance.manager_Scene.aseet;
+            var rows = Manager_Game.Instance.manager_Scene.parts;
             int here = Mathf.RoundToInt(game.Player.transform.position.z / 9);
             Assert.Equal(here, rows.Keys.Max());
             Assert.True(rows.Keys.Min() >= here - 10 && !rows.ContainsKey(0));
@@ -216,13 +216,13 @@ namespace Game.Tests
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"), ("GameModel", 1));
             game.Run("click btn_Start");
             game.SteerTo(2.1f);
-            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+            game.WaitUntil(() => UIManager.Instance.IsOpened("UI_Finish"));
             game.Run("click btn_More", "wait 1");
-            Assert.True(UIManager.Instance.IsOpend("UI_Game") && !UIManager.Instance.IsOpend("UI_Finish"));
+            Assert.True(UIManager.Instance.IsOpened("UI_Game") && !UIManager.Instance.IsOpened("UI_Finish"));
             Assert.Equal((1, 0f), (game.Player.GetLength(), game.Player.transform.position.x));
             Assert.InRange(game.Player.transform.position.z, 5, 12);
             Assert.Equal("0/100", GameScene.Text("Canvas/UI_Game/Tasks/TaskScore/Text"));
-            Assert.Equal(new[] { 0, 1 }, Manager_Game.Instance.manager_Scene.aseet.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { 0, 1 }, Manager_Game.Instance.manager_Scene.parts.Keys.OrderBy(k => k));
         }
 
         [Fact]
@@ -231,10 +231,10 @@ namespace Game.Tests
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"));
             game.LoseAGame();
             game.Run("click btn_ReturnHome", "wait 1");
-            Assert.True(UIManager.Instance.IsOpend("UI_Lobby") && !UIManager.Instance.IsOpend("UI_Finish"));
+            Assert.True(UIManager.Instance.IsOpened("UI_Lobby") && !UIManager.Instance.IsOpened("UI_Finish"));
             Assert.Equal(GameSave.Instance().Best.ToString(), GameScene.Text("Canvas/UI_Lobby/BestScore"));
             Assert.Equal((1, 0f), (game.Player.GetLength(), game.Player.transform.position.z));
-            Assert.Equal(new[] { 0 }, Manager_Game.Instance.manager_Scene.aseet.Keys);
+            Assert.Equal(new[] { 0 }, Manager_Game.Instance.manager_Scene.parts.Keys);
         }
 
         [Fact]

@@ -143,7 +143,7 @@ namespace Game.Tests
             game.Run("click btn_Start");
             var before = GameScene.Track<Block>().ToDictionary(b => b, b => b.Value);
             game.SteerTo(0.5f);
-            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+            game.WaitUntil(() => UIManager.Instance.IsOpened("UI_Finish"));
             Assert.Single(before, b => b.Key.Value != b.Value);
         }
 
@@ -153,11 +153,11 @@ namespace Game.Tests
             using var game = new GameScene(("StartBall", 1), ("RateSuccess", "False"));
             game.Run("click btn_Start");
             game.SteerTo(-2.1f);
-            game.WaitUntil(() => UIManager.Instance.IsOpend("UI_Finish"));
+            game.WaitUntil(() => UIManager.Instance.IsOpened("UI_Finish"));
             var lostAt = game.Player.transform.position;
             Click("UI_Finish/Reborn/btn_Reborn");
             Assert.Contains("AndroidSDK: interstitial ad", game.Log);
-            Assert.True(UIManager.Instance.IsOpend("UI_Game") && !UIManager.Instance.IsOpend("UI_Finish"));
+            Assert.True(UIManager.Instance.IsOpened("UI_Game") && !UIManager.Instance.IsOpened("UI_Finish"));
             Assert.Equal((lostAt, 1), (game.Player.transform.position, game.Player.GetLength()));
             Assert.True(Player.wudi);
             game.Run("wait 0.5");

@@ -1,12 +1,12 @@
 namespace StateMachine
 {
     /// <summary>
-    /// A state gets a machine on entry, optionally with the state it came from, and NexState names
+    /// A state gets a machine on entry, optionally with the state it came from, and NextState names
     /// the successor.
     /// </summary>
     public interface IState 
     {
-        IState NexState { get; }
+        IState NextState { get; }
 
         void EnterState(StateMachine stateMachine);
 

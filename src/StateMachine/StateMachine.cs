@@ -33,7 +33,7 @@ namespace StateMachine
             }
 
             // The shown states build a new instance here, so no state object is ever re-entered.
-            var toState = mCurrentState.NexState;
+            var toState = mCurrentState.NextState;
             Debug.Log("状态由" + fromState.GetType() + "切换到" + toState.GetType());
             if (toState != null)
             {

@@ -6,7 +6,7 @@ namespace StateMachine.Main
     {
         protected GameMachine stateMachine;
         private AState lastState;
-        public abstract IState NexState { get; }
+        public abstract IState NextState { get; }
         /// <summary>
         /// Casts to GameMachine, so these states only work in a GameMachine. Any other StateMachine
         /// throws InvalidCastException.

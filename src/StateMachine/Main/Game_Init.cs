@@ -4,7 +4,7 @@ namespace StateMachine.Main
 {
     class Game_Init : AState
     {
-        public override IState NexState {
+        public override IState NextState {
             get
             {
                 return new Game_Play();

@@ -3,7 +3,7 @@ namespace StateMachine.Main
 {
     class Game_Play : AState
     {
-        public override IState NexState {
+        public override IState NextState {
 
             get
             {

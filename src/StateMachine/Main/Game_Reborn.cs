@@ -4,7 +4,7 @@ namespace StateMachine.Main
     class Game_Reborn : AState
     {
         UI_Finish uiRoot;
-        public override IState NexState {
+        public override IState NextState {
 
             get
             {
@@ -26,7 +26,7 @@ namespace StateMachine.Main
             uiRoot =(UI_Finish)UIManager.Instance.GetUI("UI_Finish");
             Debug.Log("进入复活");
             uiRoot.returnHome = ReturnHome;
-            uiRoot.reStart = MoreOnece;
+            uiRoot.reStart = MoreOnce;
             uiRoot.Reborn = ReturnGame;
          
         }
@@ -39,7 +39,7 @@ namespace StateMachine.Main
         {
             stateMachine.StateOver(this);
         }
-        public void MoreOnece()
+        public void MoreOnce()
         {
             stateMachine.ReStart(this);
         }

@@ -6,7 +6,7 @@ namespace StateMachine.Main
         UI_Game uiRoot;
         StateMachine StateMachine;
         GameMachine gameMachine;
-        public IState NexState {
+        public IState NextState {
 
             get
             {

@@ -5,7 +5,7 @@ namespace StateMachine.Main
     {
         StateMachine StateMachine;
         UI_Lobby uiRoot;
-        public IState NexState {
+        public IState NextState {
 
             get
             {
