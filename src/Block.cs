@@ -11,7 +11,6 @@ public class Block : ABlock
     public override int HitBlock(Player other)
     {
         // Returns the base score unchanged.
-        int add=base.HitBlock(other);
-        return add;
+        return base.HitBlock(other);
     }
 }

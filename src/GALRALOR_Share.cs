@@ -88,7 +88,7 @@ public class GALRALOR_Share : MonoBehaviour
 	{
 		this.OkShareCallBack = ok;
 		this.FailShareCallBack = fail;
-		this.ShotSuccessCallBack = new GameEvent(this.OnShareImage);
+		this.ShotSuccessCallBack = this.OnShareImage;
 		base.StartCoroutine(this.ScreenShot(false));
 	}
 
@@ -110,7 +110,7 @@ public class GALRALOR_Share : MonoBehaviour
 			// afterwards so later rendering is not redirected.
 			RenderTexture previous = RenderTexture.active;
 			RenderTexture.active = this.targettexture;
-			this.screenshot.ReadPixels(new Rect(0f, 0f, (float)this.targettexture.width, (float)this.targettexture.height), 0, 0);
+			this.screenshot.ReadPixels(new Rect(0f, 0f, this.targettexture.width, this.targettexture.height), 0, 0);
 			RenderTexture.active = previous;
 		}
 		else

@@ -589,13 +589,13 @@ public class GameDefine
     {
         get
         {
-            bannerGap = PlayerPrefs.GetInt("BannerGap", 0) == 0 ? false : true;
+            bannerGap = PlayerPrefs.GetInt("BannerGap", 0) != 0;
             return bannerGap;
         }
         set
         {
             bannerGap = value;
-            PlayerPrefs.SetInt("BannerGap", bannerGap == true ? 1 : 0);
+            PlayerPrefs.SetInt("BannerGap", bannerGap ? 1 : 0);
             PlayerPrefs.Save();
         }
     }

@@ -46,8 +46,7 @@ public class GameSave
         {
             // Any stored value above zero counts as on. A missing key reads as 1, so shake starts
             // enabled.
-            bool shakeBool = PlayerPrefs.GetInt("Shake", 1) > 0 ? true : false;
-            return shakeBool;
+            return PlayerPrefs.GetInt("Shake", 1) > 0;
         }
         set
         {

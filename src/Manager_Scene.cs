@@ -59,9 +59,7 @@ public class Manager_Scene : MonoBehaviour
     {
         // Rounds to the nearest cell, so with partZ 6 a z of 8.9 gives 1 and 9.1 gives 2; negative
         // positions give negative indices.
-        int posiX = Mathf.RoundToInt(point / cellSize);
-
-        return posiX;
+        return Mathf.RoundToInt(point / cellSize);
     }
 
     #region Part

@@ -151,9 +151,9 @@ public class Manager_Sound : MonoBehaviour
     {
         // Replaces any handlers already assigned, then applies the saved settings once so the
         // mixer matches them at startup.
-        GameSave.Instance().OnSoundChange = new GameEvent<bool>(Switch_Sound_CallBack);
-        GameSave.Instance().OnMusicChange = new GameEvent<bool>(Switch_Music_CallBack);
-        GameSave.Instance().OnSFXChange = new GameEvent<bool>(Switch_SFX_CallBack);
+        GameSave.Instance().OnSoundChange = Switch_Sound_CallBack;
+        GameSave.Instance().OnMusicChange = Switch_Music_CallBack;
+        GameSave.Instance().OnSFXChange = Switch_SFX_CallBack;
         Switch_Sound_CallBack(GameSave.Instance().SoundVolume);
         Switch_Music_CallBack(GameSave.Instance().Sound_Music_Volume);
         Switch_SFX_CallBack(GameSave.Instance().Sound_SFX_Volume);

@@ -126,8 +126,8 @@ public class Player : AEntity
         BodyUpdate bodyResources = Resources.Load<BodyUpdate>("ObjGrid/Body");
         bodyManager = new EntityManager(bodyResources);
 
-        CameraFollow.Current.GetComponent<CameraFollow>().target = transform;
-        CameraFollow.Current.GetComponent<CameraFollow>().Init();
+        CameraFollow.Current.target = transform;
+        CameraFollow.Current.Init();
 
         
         UpdateColor();
@@ -383,7 +383,7 @@ public class Player : AEntity
                 }
                 else
                 {
-                    bodys[i].transform.position = Vector3.Lerp(headPathList[i + 1], headPathList[i + 1 - 1], rate);
+                    bodys[i].transform.position = Vector3.Lerp(headPathList[i + 1], headPathList[i], rate);
                 }
             }
 

@@ -53,7 +53,6 @@ public class UIUpgrade : MonoBehaviour
 	public void ShowStarUpgrade(Vector3 startScreenPoint)
 	{
 		UIUpgrade.ImageDate imageDate = null;
-		Vector2 sizeDelta = UIManager.Instance.Canvas.transform.GetComponent<RectTransform>().sizeDelta;
 		foreach (UIUpgrade.ImageDate imageDate2 in this.datas)
 		{
 			if (imageDate2.time <= 0f)
@@ -64,7 +63,7 @@ public class UIUpgrade : MonoBehaviour
 		}
 		if (imageDate == null)
 		{
-			Image component = UnityEngine.Object.Instantiate<GameObject>(this.imageStar.gameObject, base.transform).GetComponent<Image>();
+			Image component = Instantiate(this.imageStar.gameObject, base.transform).GetComponent<Image>();
 			component.gameObject.SetActive(true);
 			imageDate = new UIUpgrade.ImageDate(component);
 			this.datas.Add(imageDate);

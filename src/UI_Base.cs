@@ -56,7 +56,6 @@ public class UI_Base : MonoBehaviour
             money = Mathf.Round(money / 10f) / 100f;
             unit = "k";
         }
-        string result = "$" + money + unit;
-        return result;
+        return "$" + money + unit;
     }
 }

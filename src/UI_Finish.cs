@@ -67,7 +67,7 @@ internal class UI_Finish : UI_Base
             ShareScoreLabel.text = (GameSave.Instance().Best) + string.Empty;
         }
         ShareCamera.SetActive(true);
-        GALRALOR_Share.Instance.StartShotScreen(new GameEvent(ShareOk), new GameEvent(ShareFail), GALRALOR_Share.Instance.OnShareImage);
+        GALRALOR_Share.Instance.StartShotScreen(ShareOk, ShareFail, GALRALOR_Share.Instance.OnShareImage);
     }
 
     private void ShareFail()
@@ -132,7 +132,7 @@ internal class UI_Finish : UI_Base
 
     private void SeeVideo()
     {
-        AndroidSDK.Instance.CAll_ShowInterstitialAd(new AndroidSDKGameEvent<bool>(VideoCallBack));
+        AndroidSDK.Instance.CAll_ShowInterstitialAd(VideoCallBack);
     }
 
     private void VideoCallBack(bool result)
@@ -218,7 +218,7 @@ internal class UI_Finish : UI_Base
             // With revive off, the result is settled at once through the same path as refusing a
             // revive.
             NoReborn();
-            AndroidSDK.Instance.Rate(new AndroidSDKGameEvent<bool>(RateSUCC), false);
+            AndroidSDK.Instance.Rate(RateSUCC, false);
         }
     }
 

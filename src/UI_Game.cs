@@ -43,7 +43,7 @@ public class UI_Game : UI_Base
             Transform TaskPad = TaskPads[typeUI];
             TaskPad.GetComponentInChildren<Text>(true).text = currentValue + "/" + maxValue;
             // A target of 0 gives a float division of infinity or NaN, not an exception.
-            TaskPad.GetComponentInChildren<Slider>(true).value = (float)currentValue / (float)maxValue;
+            TaskPad.GetComponentInChildren<Slider>(true).value = (float)currentValue / maxValue;
             // Plays the done effect on every update at or above the target, not only the first.
             if (currentValue >= maxValue)
             {

@@ -117,7 +117,7 @@ internal class UI_Lobby : UI_Base
 	{
 		// The callback is registered before the leaderboard UI opens so that ReportScoreBack
 		// receives the result.
-		GameCenterManager.Instance.SetGameCenterInitCallBack(new GameCenterSign(this.ReportScoreBack));
+		GameCenterManager.Instance.SetGameCenterInitCallBack(this.ReportScoreBack);
 		GameCenterManager.Instance.ShowLeaderboardUI();
 	}
 
@@ -138,7 +138,7 @@ internal class UI_Lobby : UI_Base
 				GameSave.Instance().Best = num;
 				return;
 			}
-			GameCenterManager.Instance.ReportScore(GameSave.Instance().Best, GameCenterManager.Instance.LeaderboardId[(int)GameSave.Instance().GameModel], new UploadLeaderboard(this.ReportCallBack));
+			GameCenterManager.Instance.ReportScore(GameSave.Instance().Best, GameCenterManager.Instance.LeaderboardId[(int)GameSave.Instance().GameModel], this.ReportCallBack);
 		}
 	}
 

@@ -169,7 +169,7 @@ public class ZYTools : MonoBehaviour {
         if (Application.isEditor)
             return string.Empty;
         AndroidJavaClass jc = new AndroidJavaClass("com.zongyi.zysdk.unity.ZYSDKU3D");
-        return (string)jc.CallStatic<string>("GetParamOf", new object[] { key });
+        return jc.CallStatic<string>("GetParamOf", new object[] { key });
     }
 
     /// <summary>
@@ -180,7 +180,7 @@ public class ZYTools : MonoBehaviour {
         if (Application.isEditor)
             return false;
         AndroidJavaClass jc = new AndroidJavaClass("com.zongyi.zysdk.unity.ZYSDKU3D");
-        return (bool)jc.CallStatic<bool>("IsCanRate", new object[] { });
+        return jc.CallStatic<bool>("IsCanRate", new object[] { });
     }
 
     public void RateWithTip(string title, string message, string yesButton, string noButton, string rateSuccessMessage)

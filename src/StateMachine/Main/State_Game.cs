@@ -58,10 +58,7 @@ namespace StateMachine.Main
             {
                 // boardInfos and LeaderboardId are indexed by the GameModel int, so their order
                 // must match the enum.
-                double tempBestScore = GameCenterManager.Instance.boardInfos[(int)GameSave.Instance().GameModel].localScore;
-
-                // The cast truncates, so 12.9 becomes 12.
-                int BestScore = (int)(tempBestScore);
+                int BestScore = (int)GameCenterManager.Instance.boardInfos[(int)GameSave.Instance().GameModel].localScore;
 
                 // A leaderboard score equal to or above the local best is saved locally. Otherwise
                 // the higher local best is uploaded.
