@@ -32,9 +32,9 @@ internal class UI_Lobby : UI_Base
 	[SerializeField]
 	private Text BestScore;
 
-	private Vector3 mutePosition = new Vector3(0f, 514f, 0f);
+	private Vector3 sfxPosition = new Vector3(0f, 514f, 0f);
 
-	private Vector3 shakePosition = new Vector3(0f, 275f, 0f);
+	private Vector3 musicPosition = new Vector3(0f, 275f, 0f);
 
 	[SerializeField]
 	private CanvasGroup canvasGroup;
@@ -239,17 +239,17 @@ internal class UI_Lobby : UI_Base
 	{
 		if (this.openSetting)
 		{
-			if (this.btn_Music.transform.localPosition.y < 275f || this.btn_SFX.transform.localPosition.y < 514f || this.canvasGroup.alpha < 1f)
+			if (this.btn_Music.transform.localPosition.y < this.musicPosition.y || this.btn_SFX.transform.localPosition.y < this.sfxPosition.y || this.canvasGroup.alpha < 1f)
 			{
 				if (this.canvasGroup.alpha < 1f)
 				{
 					this.canvasGroup.alpha += 0.1f;
 				}
-				if (this.btn_Music.transform.localPosition.y < 275f)
+				if (this.btn_Music.transform.localPosition.y < this.musicPosition.y)
 				{
 					this.btn_Music.transform.localPosition = new Vector3(0f, this.btn_Music.transform.localPosition.y + 40f, 0f);
 				}
-				if (this.btn_SFX.transform.localPosition.y < 514f)
+				if (this.btn_SFX.transform.localPosition.y < this.sfxPosition.y)
 				{
 					this.btn_SFX.transform.localPosition = new Vector3(0f, this.btn_SFX.transform.localPosition.y + 40f, 0f);
 				}
