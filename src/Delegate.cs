@@ -32,16 +32,16 @@ public delegate void AndroidSDKGameEvent();
 /// <summary>
 /// 登陆回调.
 /// </summary>
-public delegate void GameCenterSign(bool isbool);
+public delegate void GameCenterSign(bool signed);
 /// <summary>
 /// 上传成就回调
 /// </summary>
-public delegate void UploadAchievement(bool isbool);
+public delegate void UploadAchievement(bool success);
 
 /// <summary>
 /// 上传排行榜回调
 /// </summary>
-public delegate void UploadLeaderboard(bool isbool);
+public delegate void UploadLeaderboard(bool success);
 
 /// <summary>
 /// 读取成就回调

@@ -53,19 +53,19 @@ public class UIUpgrade : MonoBehaviour
 	public void ShowStarUpgrade(Vector3 startScreenPoint)
 	{
 		UIUpgrade.ImageDate imageDate = null;
-		foreach (UIUpgrade.ImageDate imageDate2 in this.datas)
+		foreach (UIUpgrade.ImageDate item in this.datas)
 		{
-			if (imageDate2.time <= 0f)
+			if (item.time <= 0f)
 			{
-				imageDate = imageDate2;
+				imageDate = item;
 				break;
 			}
 		}
 		if (imageDate == null)
 		{
-			Image component = Instantiate(this.imageStar.gameObject, base.transform).GetComponent<Image>();
-			component.gameObject.SetActive(true);
-			imageDate = new UIUpgrade.ImageDate(component);
+			Image image = Instantiate(this.imageStar.gameObject, base.transform).GetComponent<Image>();
+			image.gameObject.SetActive(true);
+			imageDate = new UIUpgrade.ImageDate(image);
 			this.datas.Add(imageDate);
 		}
 		imageDate.time = this.timeLong;
@@ -85,13 +85,13 @@ public class UIUpgrade : MonoBehaviour
 				imageDate.time -= Time.deltaTime;
 				// With timeLong 0.5 and time 0.25, progress is 1 - 0.25/0.5 = 0.5, halfway from
 				// the start point, fromColor and fromScale to the origin, toColor and toScale.
-				float num = imageDate.time / this.timeLong;
+				float progress = imageDate.time / this.timeLong;
 				// The Max stops progress from going past 1 on the frame where time drops below
 				// zero.
-				num = 1f - Mathf.Max(0f, num);
-				imageDate.image.color = Color.Lerp(this.fromColor, this.toColor, num);
-				imageDate.image.transform.localPosition = Vector3.Lerp(imageDate.from, Vector3.zero, num);
-				imageDate.image.transform.localScale = Vector3.Lerp(this.fromScale, this.toScale, num);
+				progress = 1f - Mathf.Max(0f, progress);
+				imageDate.image.color = Color.Lerp(this.fromColor, this.toColor, progress);
+				imageDate.image.transform.localPosition = Vector3.Lerp(imageDate.from, Vector3.zero, progress);
+				imageDate.image.transform.localScale = Vector3.Lerp(this.fromScale, this.toScale, progress);
 			}
 		}
 	}

@@ -81,9 +81,9 @@ internal class UI_Finish : UI_Base
         // The reward is given only if the cooldown has passed since the last reward. Duration()
         // makes the gap positive even if the clock went backwards.
         var nowTime = new System.TimeSpan(System.DateTime.Now.Ticks);
-        var nowSaver = new System.TimeSpan(GameSave.Instance().ShareRewardTime.Ticks);
-        System.TimeSpan cutTime = nowSaver.Subtract(nowTime).Duration();
-        if (cutTime.TotalSeconds >= GameDefine.ShareRewardCD)
+        var lastReward = new System.TimeSpan(GameSave.Instance().ShareRewardTime.Ticks);
+        System.TimeSpan span = lastReward.Subtract(nowTime).Duration();
+        if (span.TotalSeconds >= GameDefine.ShareRewardCD)
         {
             GameSave.Instance().ShareRewardTime = System.DateTime.Now;
             btn_Share.transform.GetChild(0).gameObject.SetActive(false);
@@ -271,11 +271,11 @@ internal class UI_Finish : UI_Base
 
 
         var nowTime = new System.TimeSpan(System.DateTime.Now.Ticks);
-        var nowSaver = new System.TimeSpan(GameSave.Instance().ShareRewardTime.Ticks);
-        System.TimeSpan cutTime = nowSaver.Subtract(nowTime).Duration();
+        var lastReward = new System.TimeSpan(GameSave.Instance().ShareRewardTime.Ticks);
+        System.TimeSpan span = lastReward.Subtract(nowTime).Duration();
         // While the share reward is still cooling down, the reward marker on the share button is
         // hidden; once it is over, the marker shows again.
-        btn_Share.transform.GetChild(0).gameObject.SetActive(cutTime.TotalSeconds >= GameDefine.ShareRewardCD);
+        btn_Share.transform.GetChild(0).gameObject.SetActive(span.TotalSeconds >= GameDefine.ShareRewardCD);
         btn_More.gameObject.SetActive(true);
         try
         {

@@ -125,26 +125,26 @@ internal class UI_Lobby : UI_Base
 	/// Keeps the higher of the local and leaderboard best. An equal or higher leaderboard score
 	/// overwrites the local best; otherwise the local best is uploaded.
 	/// </summary>
-	private void ReportScoreBack(bool isbool)
+	private void ReportScoreBack(bool signed)
 	{
-		if (isbool)
+		if (signed)
 		{
 			// The GameModel value is used as an index, so boardInfos and LeaderboardId must be
 			// ordered to match the enum.
-			int num = (int)GameCenterManager.Instance.boardInfos[(int)GameSave.Instance().GameModel].localScore;
-			if (num >= GameSave.Instance().Best)
+			int boardBest = (int)GameCenterManager.Instance.boardInfos[(int)GameSave.Instance().GameModel].localScore;
+			if (boardBest >= GameSave.Instance().Best)
 			{
 				Debug.Log("下载成功");
-				GameSave.Instance().Best = num;
+				GameSave.Instance().Best = boardBest;
 				return;
 			}
 			GameCenterManager.Instance.ReportScore(GameSave.Instance().Best, GameCenterManager.Instance.LeaderboardId[(int)GameSave.Instance().GameModel], this.ReportCallBack);
 		}
 	}
 
-	private void ReportCallBack(bool isbool)
+	private void ReportCallBack(bool success)
 	{
-		if (isbool)
+		if (success)
 		{
 			Debug.Log("上传分数成功");
 		}

@@ -52,9 +52,9 @@ namespace StateMachine.Main
             GameCenterManager.Instance.SetGameCenterInitCallBack(UpdateScoreBack);
         }
 
-        private void UpdateScoreBack(bool isbool)
+        private void UpdateScoreBack(bool signed)
         {
-            if (isbool)
+            if (signed)
             {
                 // boardInfos and LeaderboardId are indexed by the GameModel int, so their order
                 // must match the enum.
@@ -77,9 +77,9 @@ namespace StateMachine.Main
             }
         }
 
-        private void ReportCallBack(bool isbool)
+        private void ReportCallBack(bool success)
         {
-            if (isbool)
+            if (success)
             {
                 Debug.Log("上传分数成功");
             }
