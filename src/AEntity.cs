@@ -18,7 +18,7 @@ public abstract class AEntity : MonoBehaviour
         // Detaching from the parent before returning to the manager keeps scene parts from finding
         // the entity again.
         transform.parent = null;
-        entityManager.Destory(this);
+        entityManager.Destroy(this);
     }
 
     /// <summary>

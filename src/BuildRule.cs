@@ -56,7 +56,7 @@ public class BuildRule
         return instance;
     }
 
-    public List<AEntity> GetCreatRule(int index, Transform root)
+    public List<AEntity> GetCreateRule(int index, Transform root)
     {
         List<AEntity> objs = new List<AEntity>();
         // Rows with index below 1 are full rows of five blocks valued 1 to 3; fixPoint starts at
@@ -66,7 +66,7 @@ public class BuildRule
             int fixPoint = 1;
             for (int i = 0; i < 5; i++)
             {
-                AEntity AEntity = blockManager.Creat(root, Vector3.left * 1 * (i - 2), Vector3.zero);
+                AEntity AEntity = blockManager.Create(root, Vector3.left * 1 * (i - 2), Vector3.zero);
                 int blockPoint = Random.Range(1, 4);
                 fixPoint = Mathf.Min(fixPoint, blockPoint);
                 ((Block)AEntity).SetPoint(blockPoint);
@@ -192,7 +192,7 @@ public class BuildRule
                     // unless the player is invincible.
                     if (i == 0 && index > 0 && index % 15 == 0 && !Player.wudi)
                     {
-                        obj = starManager.Creat(root, position, Vector3.zero);
+                        obj = starManager.Create(root, position, Vector3.zero);
                         ((ABlock)obj).SetPoint(StarNum);
                     }
                     else
@@ -201,13 +201,13 @@ public class BuildRule
                         {
                             // In a full row only one block has the affordable value; the rest are
                             // drawn above it, up to 50.
-                            obj = blockManager.Creat(root, position, Vector3.zero);
+                            obj = blockManager.Create(root, position, Vector3.zero);
                             ((ABlock)obj).SetPoint(fullBlockPoint);
                             pointFull = true;
                         }
                         else
                         {
-                            obj = blockManager.Creat(root, position, Vector3.zero);
+                            obj = blockManager.Create(root, position, Vector3.zero);
                             ((ABlock)obj).SetPoint(Random.Range(Mathf.Max(fullBlockPoint + 1, 1), 51));
                         }
                     }
@@ -216,7 +216,7 @@ public class BuildRule
                 else if (sugars.Count > 0)
                 {
                     position += Vector3.up * -0.3f;
-                    obj = sugarManager.Creat(root, position, Vector3.zero);
+                    obj = sugarManager.Create(root, position, Vector3.zero);
                     ((Sugar)obj).SetPoint(sugars[0]);
                     sugars.RemoveAt(0);
                 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pool of one prefab: Destory hides an entity and keeps it, and the next Creat takes it back
+/// Pool of one prefab: Destroy hides an entity and keeps it, and the next Create takes it back
 /// before a new copy is made.
 /// </summary>
 public class EntityManager : IEntityManager<AEntity>
@@ -15,17 +15,17 @@ public class EntityManager : IEntityManager<AEntity>
         this.prefab = prefab;
     }
 
-    public AEntity Creat()
+    public AEntity Create()
     {
-        return Creat(null);
+        return Create(null);
     }
 
-    public AEntity Creat(Transform parent)
+    public AEntity Create(Transform parent)
     {
-        return Creat(parent, Vector3.zero, Vector3.zero);
+        return Create(parent, Vector3.zero, Vector3.zero);
     }
 
-    public AEntity Creat(Transform parent, Vector3 position, Vector3 angles)
+    public AEntity Create(Transform parent, Vector3 position, Vector3 angles)
     {
         AEntity entity;
         if (pool.Count > 0)
@@ -46,7 +46,7 @@ public class EntityManager : IEntityManager<AEntity>
         return entity;
     }
 
-    public void Destory(AEntity entity)
+    public void Destroy(AEntity entity)
     {
         entity.gameObject.SetActive(false);
         pool.Add(entity);

@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public interface IEntityManager<T>
 {
-    T Creat();
-    T Creat(Transform parent);
-    T Creat(Transform parent, Vector3 position, Vector3 angles);
-    void Destory(T entity);
+    T Create();
+    T Create(Transform parent);
+    T Create(Transform parent, Vector3 position, Vector3 angles);
+    void Destroy(T entity);
 }

@@ -1,9 +1,9 @@
 /// <summary>
-/// Pool contract; Init must run before Creat, and objects go back through DestoryObject.
+/// Pool contract; Init must run before Create, and objects go back through DestroyObject.
 /// </summary>
 public interface IObjectManager<T>
 {
     void Init();
-    T Creat();
-    void DestoryObject(T obj);
+    T Create();
+    void DestroyObject(T obj);
 }

@@ -159,7 +159,7 @@ public class Manager_Game : MonoBehaviour
         {
             LengthValue += GameDefine.ShareBallNum;
         }
-        Player = Manager_Player.Instance.Creat(0, LengthValue, position, Vector3.zero);
+        Player = Manager_Player.Instance.Create(0, LengthValue, position, Vector3.zero);
 
         Player.OnLose = OnPlayerLose;
     
@@ -231,7 +231,7 @@ public class Manager_Game : MonoBehaviour
         Debug.Log("ResetGame");
         RenderSettings.fogColor = Color.HSVToRGB(0, 0, 0.8f);
 
-        manager_Scene.DeletAll();
+        manager_Scene.DeleteAll();
 
         BuildRule.Instance().ResetData();
     }

@@ -6,7 +6,7 @@ public class Manager_Player : MonoBehaviour
     private static Manager_Player instance;
     public static Manager_Player Instance { get { return instance; } }
 
-    internal GameEvent OnCreatPlayer;
+    internal GameEvent OnCreatePlayer;
     internal GameEvent OnDestroyPlayer;
 
     Dictionary<int, EntityManager> managers;
@@ -41,15 +41,15 @@ public class Manager_Player : MonoBehaviour
 
     /// <summary>
     /// The player is parented to this manager's transform and given its starting length before
-    /// OnCreatPlayer fires.
+    /// OnCreatePlayer fires.
     /// </summary>
-    public Player Creat(int id, int value, Vector3 startPosition, Vector3 startRotation)
+    public Player Create(int id, int value, Vector3 startPosition, Vector3 startRotation)
     {
-        Player player = (Player)Managers[id].Creat(transform, startPosition, startRotation);
+        Player player = (Player)Managers[id].Create(transform, startPosition, startRotation);
         player.AddLength(value);
-        if (OnCreatPlayer != null)
+        if (OnCreatePlayer != null)
         {
-            OnCreatPlayer();
+            OnCreatePlayer();
         }
         return player;
     }

@@ -44,7 +44,7 @@ public class Manager_Scene : MonoBehaviour
     /// </summary>
     public void InitScene()
     {
-        // Resets only the cursors; existing parts and floors stay until DeletAll, and floors.Count
+        // Resets only the cursors; existing parts and floors stay until DeleteAll, and floors.Count
         // decides whether the full first fill runs.
         nowFloorZ = -1;
         nowPartZ = -1;
@@ -247,7 +247,7 @@ public class Manager_Scene : MonoBehaviour
     {
         GameObject obj = Instantiate(rootLine, transform);
         sceneLine = obj.GetComponent<SceneLinePart>();
-        CreatLinePart(z, obj.transform);
+        CreateLinePart(z, obj.transform);
         // When the key is already present, the new object is kept in the scene but not tracked, so
         // RemovePartZ never deletes it.
         if (!parts.ContainsKey(z))
@@ -260,16 +260,16 @@ public class Manager_Scene : MonoBehaviour
     /// 创建一个地图组件
     /// </summary>
     /// <param name="index">组件的z轴序列/序号</param>
-    private void CreatLinePart(int index, Transform root)
+    private void CreateLinePart(int index, Transform root)
     {
-        BuildRule.Instance().GetCreatRule(index, root);
+        BuildRule.Instance().GetCreateRule(index, root);
     }
 
     /// <summary>
     /// 删除所有数据
     /// 重置游戏
     /// </summary>
-    public void DeletAll()
+    public void DeleteAll()
     {
         sceneLine = null;
         // Parts are cleared through their own DeleteAll, floors are destroyed outright; both

@@ -153,7 +153,7 @@ public class Player : AEntity
         this.value += value;
         for (int i = 0; i < value; i++)
         {
-            BodyUpdate body = (BodyUpdate)bodyManager.Creat(GameObject.Find("Player/Body").transform, Vector3.up * -0.35f, Vector3.zero);
+            BodyUpdate body = (BodyUpdate)bodyManager.Create(GameObject.Find("Player/Body").transform, Vector3.up * -0.35f, Vector3.zero);
             bodys.Add(body);
 
             // Each new segment copies the current colour of head child 1, so segments added while

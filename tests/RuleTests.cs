@@ -65,7 +65,7 @@ namespace Game.Tests
             Assert.All(GameScene.Track<Block>(), b => Assert.InRange(b.Value, 1, 3));
             Assert.Equal(5, GameScene.Track<Block>().Length);
             var root = new GameObject("rows").transform;
-            var rows = Enumerable.Range(1, 15).Select(i => BuildRule.Instance().GetCreatRule(i, root)).ToList();
+            var rows = Enumerable.Range(1, 15).Select(i => BuildRule.Instance().GetCreateRule(i, root)).ToList();
             var full = rows.Where(r => r.Count == 5).ToList();
             Assert.All(full.Select(r => rows.IndexOf(r) + 1).Prepend(0).Zip(full.Select(r => rows.IndexOf(r) + 1)), gap => Assert.InRange(gap.Second - gap.First, 5, 7));
             Assert.InRange(full.Count, 2, 3);
@@ -78,7 +78,7 @@ namespace Game.Tests
             Assert.IsType<Star>(rows[14][0]);
             Assert.Equal(1, ((Star)rows[14][0]).Value);
             Player.wudi = true;
-            Assert.IsType<Block>(BuildRule.Instance().GetCreatRule(30, root)[0]);
+            Assert.IsType<Block>(BuildRule.Instance().GetCreateRule(30, root)[0]);
         }
 
         [Fact]
@@ -89,7 +89,7 @@ namespace Game.Tests
             var root = new GameObject("rows").transform;
             for (int i = 1; i <= 2; i++)
             {
-                var star = (Star)BuildRule.Instance().GetCreatRule(15 * i, root)[0];
+                var star = (Star)BuildRule.Instance().GetCreateRule(15 * i, root)[0];
                 star.SetPoint(1);
                 Assert.Equal(11, star.HitBlock(game.Player));
                 Assert.True(Player.wudi);
