@@ -37,13 +37,13 @@ public class GALRALOR_Share : MonoBehaviour
 	{
 		get
 		{
-			return GALRALOR_Share._instance;
+			return _instance;
 		}
 	}
 
 	private void Awake()
 	{
-		GALRALOR_Share._instance = this;
+		_instance = this;
 	}
 
 	public int CapWidth

@@ -34,7 +34,7 @@ public class UIUpgrade : MonoBehaviour
 
 	public float timeLong = 0.5f;
 
-	private List<UIUpgrade.ImageDate> datas = new List<UIUpgrade.ImageDate>();
+	private List<ImageDate> datas = new List<ImageDate>();
 
 	private void Awake()
 	{
@@ -43,7 +43,7 @@ public class UIUpgrade : MonoBehaviour
 
 	private void OnEnable()
 	{
-		UIUpgrade.current = this;
+		current = this;
 	}
 
 	/// <summary>
@@ -52,8 +52,8 @@ public class UIUpgrade : MonoBehaviour
 	/// </summary>
 	public void ShowStarUpgrade(Vector3 startScreenPoint)
 	{
-		UIUpgrade.ImageDate imageDate = null;
-		foreach (UIUpgrade.ImageDate item in this.datas)
+		ImageDate imageDate = null;
+		foreach (ImageDate item in this.datas)
 		{
 			if (item.time <= 0f)
 			{
@@ -65,7 +65,7 @@ public class UIUpgrade : MonoBehaviour
 		{
 			Image image = Instantiate(this.imageStar.gameObject, base.transform).GetComponent<Image>();
 			image.gameObject.SetActive(true);
-			imageDate = new UIUpgrade.ImageDate(image);
+			imageDate = new ImageDate(image);
 			this.datas.Add(imageDate);
 		}
 		imageDate.time = this.timeLong;
@@ -78,7 +78,7 @@ public class UIUpgrade : MonoBehaviour
 
 	private void Update()
 	{
-		foreach (UIUpgrade.ImageDate imageDate in this.datas)
+		foreach (ImageDate imageDate in this.datas)
 		{
 			if (imageDate.time > 0f)
 			{

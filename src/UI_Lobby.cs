@@ -49,30 +49,12 @@ internal class UI_Lobby : UI_Base
 
 	private void Start()
 	{
-		this.btn_Model.onClick.AddListener(delegate()
-		{
-			this.ChangeModel();
-		});
-		this.btn_Setting.onClick.AddListener(delegate()
-		{
-			this.ShowSettingBtn();
-		});
-		this.btn_Music.onClick.AddListener(delegate()
-		{
-			this.Music();
-		});
-		this.btn_SFX.onClick.AddListener(delegate()
-		{
-			this.SFX();
-		});
-		this.btn_Start.onClick.AddListener(delegate()
-		{
-			this.StartGame();
-		});
-		this.btn_Rank.onClick.AddListener(delegate()
-		{
-			this.OpenRank();
-		});
+		this.btn_Model.onClick.AddListener(this.ChangeModel);
+		this.btn_Setting.onClick.AddListener(this.ShowSettingBtn);
+		this.btn_Music.onClick.AddListener(this.Music);
+		this.btn_SFX.onClick.AddListener(this.SFX);
+		this.btn_Start.onClick.AddListener(this.StartGame);
+		this.btn_Rank.onClick.AddListener(this.OpenRank);
 	}
 
 	private void UpdateModel()

@@ -9,23 +9,23 @@ namespace Poly2Tri
 		{
 			foreach (Polygon p in ps.Polygons)
 			{
-				P2T.Triangulate(p);
+				Triangulate(p);
 			}
 		}
 
 		public static void Triangulate(Polygon p)
 		{
-			P2T.Triangulate(P2T._defaultAlgorithm, p);
+			Triangulate(_defaultAlgorithm, p);
 		}
 
 		public static void Triangulate(ConstrainedPointSet cps)
 		{
-			P2T.Triangulate(P2T._defaultAlgorithm, cps);
+			Triangulate(_defaultAlgorithm, cps);
 		}
 
 		public static void Triangulate(PointSet ps)
 		{
-			P2T.Triangulate(P2T._defaultAlgorithm, ps);
+			Triangulate(_defaultAlgorithm, ps);
 		}
 
 		/// <summary>
@@ -43,10 +43,10 @@ namespace Poly2Tri
 
 		public static void Triangulate(TriangulationAlgorithm algorithm, ITriangulatable t)
 		{
-			TriangulationContext tcx = P2T.CreateContext(algorithm);
+			TriangulationContext tcx = CreateContext(algorithm);
 			// The context must be prepared with the input before the sweep runs.
 			tcx.PrepareTriangulation(t);
-			P2T.Triangulate(tcx);
+			Triangulate(tcx);
 		}
 
 		public static void Triangulate(TriangulationContext tcx)
